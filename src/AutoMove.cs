@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// Eases the local Y toward _fPosY by a fixed fraction of the remaining gap each frame, then snaps
+/// once within 0.0001 so the approach ends.
+/// </summary>
+public class AutoMove : MonoBehaviour
+{
+    public float _fPosY;
+
+    public float _fSpeed = 2f;
+
+    private Vector3 _v3Destination = Vector3.zero;
+
+    private void Update()
+    {
+        if (_fPosY == base.transform.localPosition.y)
+        {
+            return;
+        }
+        _v3Destination = new Vector3(base.transform.localPosition.x, _fPosY, base.transform.localPosition.z);
+        base.transform.localPosition = base.transform.localPosition + (_v3Destination - base.transform.localPosition) * Time.deltaTime * _fSpeed;
+        if (Mathf.Abs(_fPosY - base.transform.localPosition.y) < 0.0001f)
+        {
+            base.transform.localPosition = _v3Destination;
+        }
+    }
+}

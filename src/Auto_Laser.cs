@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Flies forward along its own Z and destroys itself once its world Z passes 30.
+/// </summary>
+public class Auto_Laser : MonoBehaviour 
+{
+	// Update is called once per frame
+	void Update ()
+	{
+		base.transform.Translate (0, 0, Time.deltaTime * 10f);
+
+		if (base.transform.position.z > 30)
+			Kill_Laser ();
+	}
+
+	public void Kill_Laser()
+	{
+		Destroy (base.gameObject);
+	}
+}
