@@ -205,10 +205,10 @@ public class Main : MonoBehaviour {
 		// An empty value is the placeholder entry added when no ports were found.
 		if(_RobotConnector.portName == string.Empty) return;
 
-		_RobotConnector.Connect();
-		// Shows the Disconnect button immediately, without waiting for OnConnected. On a failed
-		// connection the buttons stay swapped, because OnConnectionFailed does nothing.
+		// Shows the Disconnect button before connecting, without waiting for OnConnected. On a
+		// failed connection OnConnectionFailed swaps the buttons back.
 		ToggleConnectingUI(false);
+		_RobotConnector.Connect();
 	}
 
 	public void Disconnect_Port () {
@@ -718,6 +718,7 @@ public class Main : MonoBehaviour {
 	}
 
 	void OnConnectionFailed (object sender, System.EventArgs e) {
+		ToggleConnectingUI(true);
 	}
 
 	void OnDisconnected (object sender, System.EventArgs e) {
