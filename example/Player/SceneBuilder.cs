@@ -46,6 +46,18 @@ public class SceneBuilder
 	{
 	};
 
+	// Sliders whose onChange calls a handler of the script that holds them.
+	static readonly Dictionary<string, string> OnChange = new Dictionary<string, string>
+	{
+		{ "UIMINI._sliRatio", "Change_Ratio" },
+	};
+
+	// Widgets that start disabled.
+	static readonly HashSet<string> Disabled = new HashSet<string>
+	{
+		"UIMINI._sprCheckMotion", "UIMINI._sprCheckAltitude",
+	};
+
 	// Scripts that no field points at but that run by themselves.
 	static readonly Type[] Roots = { typeof(IOManager), typeof(LockManager) };
 
@@ -125,16 +137,17 @@ public class SceneBuilder
 				int n;
 				if (Lengths.TryGetValue(key, out n) || a == null) a = Array.CreateInstance(ft.GetElementType(), n);
 				for (int i = 0; i < a.Length; i++)
-					if (a.GetValue(i) == null) a.SetValue(Make(key, ft.GetElementType(), c.transform, f.Name + "[" + i + "]", i), i);
+					if (a.GetValue(i) == null) a.SetValue(Make(c, key, ft.GetElementType(), f.Name + "[" + i + "]", i), i);
 				f.SetValue(c, a);
 			}
 			else if (typeof(UnityEngine.Object).IsAssignableFrom(ft) && (UnityEngine.Object)f.GetValue(c) == null)
-				f.SetValue(c, Make(key, ft, c.transform, f.Name, 0));
+				f.SetValue(c, Make(c, key, ft, f.Name, 0));
 		}
 	}
 
-	object Make(string key, Type t, Transform parent, string name, int index)
+	object Make(Component owner, string key, Type t, string name, int index)
 	{
+		Transform parent = owner.transform;
 		if (t == typeof(Material) || t == typeof(Texture))
 		{
 			UnityEngine.Object asset = (UnityEngine.Object)Activator.CreateInstance(t);
@@ -153,6 +166,9 @@ public class SceneBuilder
 		string tag;
 		if (Tags.TryGetValue(key, out tag)) go.tag = tag;
 		Component made = t == typeof(GameObject) ? null : t == typeof(Transform) ? go.transform : go.AddComponent(t);
+		string handler;
+		if (OnChange.TryGetValue(key, out handler)) ((UISlider)made).onChange.Add(new EventDelegate((MonoBehaviour)owner, handler));
+		if (Disabled.Contains(key)) ((Behaviour)made).enabled = false;
 		Type[] extra;
 		if (Components.TryGetValue(key, out extra))
 			foreach (Type e in extra) go.AddComponent(e);

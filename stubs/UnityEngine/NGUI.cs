@@ -35,7 +35,7 @@ public class UISlider : MonoBehaviour
 {
 	public static UISlider current;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
-	float _fValue;
+	float _fValue = 1f;
 
 	// Setting a new value calls onChange, as a drag of the thumb does.
 	public float value
