@@ -59,7 +59,7 @@ public class SceneBuilder
 	};
 
 	// Scripts that no field points at but that run by themselves.
-	static readonly Type[] Roots = { typeof(IOManager), typeof(LockManager) };
+	static readonly Type[] Roots = { typeof(IOManager), typeof(LockManager), typeof(Warning) };
 
 	readonly Dictionary<Type, Component> _shared = new Dictionary<Type, Component>();
 	GameObject _goPrefabs;
