@@ -17,21 +17,28 @@ public class SceneBuilder
 	// Fields passed to Instantiate: built under an inactive holder, as prefabs are not in the scene.
 	static readonly HashSet<string> Prefabs = new HashSet<string>
 	{
+		"SimulationMazeCube._goEffect",
 	};
 
 	// Components that the code expects on a field's object besides the field's own type.
 	static readonly Dictionary<string, Type[]> Components = new Dictionary<string, Type[]>
 	{
+		{ "Simulation_Maze._trCube", new[] { typeof(SimulationMazeCube) } },
+		{ "Simulation_Maze._goPointBall", new[] { typeof(SimulationMazeBall) } },
+		{ "Simulation_Cliff._trCube", new[] { typeof(SimulationCliffCube) } },
 	};
 
 	// Tags that the triggers compare.
 	static readonly Dictionary<string, string> Tags = new Dictionary<string, string>
 	{
+		{ "Simulation_Maze._goPointBall", "Ball" },
+		{ "Simulation_Cliff._trDust", "Dust" },
 	};
 
 	// Fields that the code itself fills while it runs: empty in the scene.
 	static readonly HashSet<string> Empty = new HashSet<string>
 	{
+		"Simulation_Line._scrCurPoint",
 	};
 
 	// Fields that point at an object built for another field (a path, or several for an array).
@@ -39,11 +46,35 @@ public class SceneBuilder
 	{
 		{ "Main._goMode", new[] { "UIMINI", "Game_Pong", "Game_Fighter", "Game_Shuriken", "Game_Maze", "Game_Pump",
 			"Game_Drone", "Game_Drive", "Simulation_Maze", "Simulation_Line", "Simulation_Cliff", "Control_Input" } },
+		{ "Simulation_Maze._ccCube", new[] { "Simulation_Maze._trCube" } },
+		{ "Simulation_Maze._BoxCollider", new[] { "Simulation_Maze._trCube" } },
+		{ "Simulation_Line._goLineTracer", new[] { "Simulation_Line._scrLineTracer" } },
+		{ "Simulation_Cliff._rigCube", new[] { "Simulation_Cliff._trCube" } },
+		{ "Simulation_Cliff._BoxCollider", new[] { "Simulation_Cliff._trCube" } },
+	};
+
+	// Fields whose object sits under another field's object (a path).
+	static readonly Dictionary<string, string> Parents = new Dictionary<string, string>
+	{
+		{ "Simulation_Maze._trMovePoint", "Simulation_Maze._trCube" },
+	};
+
+	// Sliders whose onChange calls a method of the field's owner (for an array, one method per slider).
+	static readonly Dictionary<string, string[]> Changes = new Dictionary<string, string[]>
+	{
+		{ "Simulation_Maze._scrTimer", new[] { "ChangeTimer" } },
+		{ "Simulation_Maze._scrSpeed", new[] { "ChangeSpeed" } },
+		{ "Simulation_Maze._scrSliderL", new[] { "SensorLength_L" } },
+		{ "Simulation_Maze._scrSliderM", new[] { "SensorLength_M" } },
+		{ "Simulation_Maze._scrSliderR", new[] { "SensorLength_R" } },
+		{ "Simulation_Cliff._sliMoveTime", new[] { "Change_MoveTime1", "Change_MoveTime2", "Change_MoveTime3",
+			"Change_MoveTime4", "Change_MoveTime5", "Change_MoveTime6", "Change_MoveTime7" } },
 	};
 
 	// Values set in the scene for plain fields, by the index of the object in its array.
 	static readonly Dictionary<string, Func<int, object>> Values = new Dictionary<string, Func<int, object>>
 	{
+		{ "EachLineStepCell._nCellNumber", i => i + 1 },
 	};
 
 	// Scripts that no field points at but that run by themselves.
@@ -85,6 +116,8 @@ public class SceneBuilder
 			}
 			else f.SetValue(owner, targets[0]);
 		}
+		foreach (KeyValuePair<string, string> p in Parents)
+			((Transform)As(Find(p.Key), typeof(Transform))).parent = (Transform)As(Find(p.Value), typeof(Transform));
 	}
 
 	/// <summary>The scene's one instance of a manager script (Main, RobotConnector, UIMINI, Game_*,
@@ -130,6 +163,10 @@ public class SceneBuilder
 			}
 			else if (typeof(UnityEngine.Object).IsAssignableFrom(ft) && (UnityEngine.Object)f.GetValue(c) == null)
 				f.SetValue(c, Make(key, ft, c.transform, f.Name, 0));
+			string[] change;
+			if (Changes.TryGetValue(key, out change))
+				for (int i = 0; i < change.Length; i++)
+					((UISlider)(ft.IsArray ? ((Array)f.GetValue(c)).GetValue(i) : f.GetValue(c))).onChange.Add(new EventDelegate((MonoBehaviour)c, change[i]));
 		}
 	}
 
