@@ -124,7 +124,7 @@ public class Program
 		PropertyInfo p = f == null ? owner.GetType().GetProperty(name) : null;
 		if (f == null && p == null) return "no " + name + " in " + owner.GetType().Name;
 		Type t = f != null ? f.FieldType : p.PropertyType;
-		object value = t.IsEnum ? Enum.Parse(t, text) : Convert.ChangeType(text, t, CultureInfo.InvariantCulture);
+		object value = t.IsEnum ? Enum.Parse(t, text) : t == typeof(Vector3) ? Vector(text) : Convert.ChangeType(text, t, CultureInfo.InvariantCulture);
 		Player.Run(() => { if (f != null) f.SetValue(owner, value); else p.SetValue(owner, value, null); });
 		return null;
 	}
@@ -171,4 +171,6 @@ public class Program
 	}
 
 	static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+	static object Vector(string s) { string[] v = s.Split(' '); return new Vector3(Number(v[0]), Number(v[1]), Number(v[2])); }
 }
