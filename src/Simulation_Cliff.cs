@@ -524,8 +524,8 @@ public class Simulation_Cliff : MonoBehaviour {
 			if(_bIsStart){
 				_UISprStartIcon.spriteName = "Icon_Stop";
 
-				// After a game over, a reset is needed first; GameReset clears _bIsStart, so
-				// StartDelay turns it back on 0.4 s later.
+				// After a game over, a reset is needed first; GameReset clears _bIsStart and shows
+				// the Start icon, so StartDelay starts the run with the Stop icon 0.4 s later.
 				if(_bIsGameOver){
 					_bIsGameOver = false;
 					GameReset();
@@ -582,6 +582,7 @@ public class Simulation_Cliff : MonoBehaviour {
 
 		void StartDelay(){
 			_bIsStart = true;
+			_UISprStartIcon.spriteName = "Icon_Stop";
 		}
 		void On_BoxCollider(){
 			_BoxCollider.enabled = true;
