@@ -17,21 +17,28 @@ public class SceneBuilder
 	// Fields passed to Instantiate: built under an inactive holder, as prefabs are not in the scene.
 	static readonly HashSet<string> Prefabs = new HashSet<string>
 	{
+		"SimulationMazeCube._goEffect",
 	};
 
 	// Components that the code expects on a field's object besides the field's own type.
 	static readonly Dictionary<string, Type[]> Components = new Dictionary<string, Type[]>
 	{
+		{ "Simulation_Maze._trCube", new[] { typeof(SimulationMazeCube) } },
+		{ "Simulation_Maze._goPointBall", new[] { typeof(SimulationMazeBall) } },
+		{ "Simulation_Cliff._trCube", new[] { typeof(SimulationCliffCube) } },
 	};
 
 	// Tags that the triggers compare.
 	static readonly Dictionary<string, string> Tags = new Dictionary<string, string>
 	{
+		{ "Simulation_Maze._goPointBall", "Ball" },
+		{ "Simulation_Cliff._trDust", "Dust" },
 	};
 
 	// Fields that the code itself fills while it runs: empty in the scene.
 	static readonly HashSet<string> Empty = new HashSet<string>
 	{
+		"Simulation_Line._scrCurPoint",
 	};
 
 	// Fields that point at an object built for another field (a path, or several for an array).
@@ -39,17 +46,36 @@ public class SceneBuilder
 	{
 		{ "Main._goMode", new[] { "UIMINI", "Game_Pong", "Game_Fighter", "Game_Shuriken", "Game_Maze", "Game_Pump",
 			"Game_Drone", "Game_Drive", "Simulation_Maze", "Simulation_Line", "Simulation_Cliff", "Control_Input" } },
+		{ "Simulation_Maze._ccCube", new[] { "Simulation_Maze._trCube" } },
+		{ "Simulation_Maze._BoxCollider", new[] { "Simulation_Maze._trCube" } },
+		{ "Simulation_Line._goLineTracer", new[] { "Simulation_Line._scrLineTracer" } },
+		{ "Simulation_Cliff._rigCube", new[] { "Simulation_Cliff._trCube" } },
+		{ "Simulation_Cliff._BoxCollider", new[] { "Simulation_Cliff._trCube" } },
+	};
+
+	// Fields whose object sits under another field's object (a path).
+	static readonly Dictionary<string, string> Parents = new Dictionary<string, string>
+	{
+		{ "Simulation_Maze._trMovePoint", "Simulation_Maze._trCube" },
+	};
+
+	// Sliders whose onChange calls a method of the field's owner (for an array, one method per slider).
+	static readonly Dictionary<string, string[]> Changes = new Dictionary<string, string[]>
+	{
+		{ "UIMINI._sliRatio", new[] { "Change_Ratio" } },
+		{ "Simulation_Maze._scrTimer", new[] { "ChangeTimer" } },
+		{ "Simulation_Maze._scrSpeed", new[] { "ChangeSpeed" } },
+		{ "Simulation_Maze._scrSliderL", new[] { "SensorLength_L" } },
+		{ "Simulation_Maze._scrSliderM", new[] { "SensorLength_M" } },
+		{ "Simulation_Maze._scrSliderR", new[] { "SensorLength_R" } },
+		{ "Simulation_Cliff._sliMoveTime", new[] { "Change_MoveTime1", "Change_MoveTime2", "Change_MoveTime3",
+			"Change_MoveTime4", "Change_MoveTime5", "Change_MoveTime6", "Change_MoveTime7" } },
 	};
 
 	// Values set in the scene for plain fields, by the index of the object in its array.
 	static readonly Dictionary<string, Func<int, object>> Values = new Dictionary<string, Func<int, object>>
 	{
-	};
-
-	// Sliders whose onChange calls a handler of the script that holds them.
-	static readonly Dictionary<string, string> OnChange = new Dictionary<string, string>
-	{
-		{ "UIMINI._sliRatio", "Change_Ratio" },
+		{ "EachLineStepCell._nCellNumber", i => i + 1 },
 	};
 
 	// Widgets that start disabled.
@@ -97,6 +123,8 @@ public class SceneBuilder
 			}
 			else f.SetValue(owner, targets[0]);
 		}
+		foreach (KeyValuePair<string, string> p in Parents)
+			((Transform)As(Find(p.Key), typeof(Transform))).parent = (Transform)As(Find(p.Value), typeof(Transform));
 	}
 
 	/// <summary>The scene's one instance of a manager script (Main, RobotConnector, UIMINI, Game_*,
@@ -137,17 +165,20 @@ public class SceneBuilder
 				int n;
 				if (Lengths.TryGetValue(key, out n) || a == null) a = Array.CreateInstance(ft.GetElementType(), n);
 				for (int i = 0; i < a.Length; i++)
-					if (a.GetValue(i) == null) a.SetValue(Make(c, key, ft.GetElementType(), f.Name + "[" + i + "]", i), i);
+					if (a.GetValue(i) == null) a.SetValue(Make(key, ft.GetElementType(), c.transform, f.Name + "[" + i + "]", i), i);
 				f.SetValue(c, a);
 			}
 			else if (typeof(UnityEngine.Object).IsAssignableFrom(ft) && (UnityEngine.Object)f.GetValue(c) == null)
-				f.SetValue(c, Make(c, key, ft, f.Name, 0));
+				f.SetValue(c, Make(key, ft, c.transform, f.Name, 0));
+			string[] change;
+			if (Changes.TryGetValue(key, out change))
+				for (int i = 0; i < change.Length; i++)
+					((UISlider)(ft.IsArray ? ((Array)f.GetValue(c)).GetValue(i) : f.GetValue(c))).onChange.Add(new EventDelegate((MonoBehaviour)c, change[i]));
 		}
 	}
 
-	object Make(Component owner, string key, Type t, string name, int index)
+	object Make(string key, Type t, Transform parent, string name, int index)
 	{
-		Transform parent = owner.transform;
 		if (t == typeof(Material) || t == typeof(Texture))
 		{
 			UnityEngine.Object asset = (UnityEngine.Object)Activator.CreateInstance(t);
@@ -166,8 +197,6 @@ public class SceneBuilder
 		string tag;
 		if (Tags.TryGetValue(key, out tag)) go.tag = tag;
 		Component made = t == typeof(GameObject) ? null : t == typeof(Transform) ? go.transform : go.AddComponent(t);
-		string handler;
-		if (OnChange.TryGetValue(key, out handler)) ((UISlider)made).onChange.Add(new EventDelegate((MonoBehaviour)owner, handler));
 		if (Disabled.Contains(key)) ((Behaviour)made).enabled = false;
 		Type[] extra;
 		if (Components.TryGetValue(key, out extra))
