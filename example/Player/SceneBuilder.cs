@@ -17,16 +17,34 @@ public class SceneBuilder
 	// Fields passed to Instantiate: built under an inactive holder, as prefabs are not in the scene.
 	static readonly HashSet<string> Prefabs = new HashSet<string>
 	{
+		"Game_Pong._goBounceEF",
+		"Game_Fighter._goLaserRTemp",
+		"Game_Fighter._goLaserBTemp",
+		"Game_Fighter._goEnemyBall_R",
+		"Game_Fighter._goEnemyBall_B",
+		"Game_Fighter._goKillMark",
+		"Game_Fighter._goKillNumber",
 	};
 
 	// Components that the code expects on a field's object besides the field's own type.
 	static readonly Dictionary<string, Type[]> Components = new Dictionary<string, Type[]>
 	{
+		{ "Game_Pong._goBounceEF", new[] { typeof(Pong_GetPoint) } },
+		{ "Game_Fighter._goLaserRTemp", new[] { typeof(Auto_Laser) } },
+		{ "Game_Fighter._goLaserBTemp", new[] { typeof(Auto_Laser) } },
+		{ "Game_Fighter._goEnemyBall_R", new[] { typeof(Ball_Enemy) } },
+		{ "Game_Fighter._goEnemyBall_B", new[] { typeof(Ball_Enemy) } },
+		{ "Game_Fighter._goKillNumber", new[] { typeof(UILabel) } },
 	};
 
 	// Tags that the triggers compare.
 	static readonly Dictionary<string, string> Tags = new Dictionary<string, string>
 	{
+		{ "Game_Pong._trBar1P", "Bar" },
+		{ "Game_Pong._trBar2P", "Bar" },
+		{ "Game_Fighter._goLaserRTemp", "LaserR" },
+		{ "Game_Fighter._goLaserBTemp", "LaserB" },
+		{ "Game_Fighter._aniFrghter", "Player" },
 	};
 
 	// Fields that the code itself fills while it runs: empty in the scene.
@@ -41,9 +59,11 @@ public class SceneBuilder
 			"Game_Drone", "Game_Drive", "Simulation_Maze", "Simulation_Line", "Simulation_Cliff", "Control_Input" } },
 	};
 
-	// Values set in the scene for plain fields, by the index of the object in its array.
+	// Values set in the scene for plain fields, by the index of the object in its array; a key may
+	// also name the field that holds the object ("Owner.field.plainField").
 	static readonly Dictionary<string, Func<int, object>> Values = new Dictionary<string, Func<int, object>>
 	{
+		{ "Game_Fighter._goEnemyBall_B._bIsRed", i => false },
 	};
 
 	// Scripts that no field points at but that run by themselves.
@@ -160,7 +180,8 @@ public class SceneBuilder
 		{
 			Func<int, object> value;
 			foreach (FieldInfo f in s.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-				if (Values.TryGetValue(s.GetType().Name + "." + f.Name, out value)) f.SetValue(s, value(index));
+				if (Values.TryGetValue(key + "." + f.Name, out value) || Values.TryGetValue(s.GetType().Name + "." + f.Name, out value))
+					f.SetValue(s, value(index));
 			if (IsScript(s.GetType())) Fill(s);
 		}
 		return (object)made ?? go;
