@@ -24,6 +24,8 @@ public class SceneBuilder
 		"Game_Fighter._goEnemyBall_B",
 		"Game_Fighter._goKillMark",
 		"Game_Fighter._goKillNumber",
+		"Game_Shuriken._goShuriken",
+		"Game_Shuriken._goTargetBoard",
 	};
 
 	// Components that the code expects on a field's object besides the field's own type.
@@ -35,9 +37,10 @@ public class SceneBuilder
 		{ "Game_Fighter._goEnemyBall_R", new[] { typeof(Ball_Enemy) } },
 		{ "Game_Fighter._goEnemyBall_B", new[] { typeof(Ball_Enemy) } },
 		{ "Game_Fighter._goKillNumber", new[] { typeof(UILabel) } },
+		{ "Game_Shuriken._goShuriken", new[] { typeof(Auto_Shuriken) } },
 	};
 
-	// Tags that the triggers compare.
+	// Tags that the triggers compare (by field key, or by type name for a script built from Parents).
 	static readonly Dictionary<string, string> Tags = new Dictionary<string, string>
 	{
 		{ "Game_Pong._trBar1P", "Bar" },
@@ -45,6 +48,8 @@ public class SceneBuilder
 		{ "Game_Fighter._goLaserRTemp", "LaserR" },
 		{ "Game_Fighter._goLaserBTemp", "LaserB" },
 		{ "Game_Fighter._aniFrghter", "Player" },
+		{ "Auto_TargetBoard", "TargetBoard" },
+		{ "Game_Maze._trTarget", "Ball" },
 	};
 
 	// Fields that the code itself fills while it runs: empty in the scene.
@@ -57,6 +62,9 @@ public class SceneBuilder
 	{
 		{ "Main._goMode", new[] { "UIMINI", "Game_Pong", "Game_Fighter", "Game_Shuriken", "Game_Maze", "Game_Pump",
 			"Game_Drone", "Game_Drive", "Simulation_Maze", "Simulation_Line", "Simulation_Cliff", "Control_Input" } },
+		{ "Auto_TargetBoard._goTargetBoard", new[] { "Game_Shuriken._goTargetBoard" } },
+		{ "Game_Maze._trCube", new[] { "Game_Maze._Game_Maze_Cube" } },
+		{ "Game_Maze._ccCube", new[] { "Game_Maze._Game_Maze_Cube" } },
 	};
 
 	// Values set in the scene for plain fields, by the index of the object in its array; a key may
@@ -68,6 +76,15 @@ public class SceneBuilder
 
 	// Scripts that no field points at but that run by themselves.
 	static readonly Type[] Roots = { typeof(IOManager), typeof(LockManager) };
+
+	// Objects built under the object at a path instead of under their script's: a field's (by its
+	// key) or a script's that no field points at (by its type name).
+	static readonly Dictionary<string, string> Parents = new Dictionary<string, string>
+	{
+		{ "Auto_TargetBoard", "Game_Shuriken._goTargetBoard" },
+		{ "Game_Maze._trMovePoint", "Game_Maze._Game_Maze_Cube" },
+		{ "Game_Maze_Camera", "Game_Maze._trCamersCase" },
+	};
 
 	readonly Dictionary<Type, Component> _shared = new Dictionary<Type, Component>();
 	GameObject _goPrefabs;
@@ -91,6 +108,8 @@ public class SceneBuilder
 		_goPrefabs.SetActive(false);
 		main = (Main)Shared(typeof(Main), null);
 		foreach (Type t in Roots) Shared(t, null);
+		foreach (KeyValuePair<string, string> p in Parents)
+			if (p.Key.IndexOf('.') < 0) Shared(typeof(Main).Assembly.GetType(p.Key), Under(p.Value));
 		foreach (KeyValuePair<string, string[]> link in Same)
 		{
 			string[] key = link.Key.Split('.');
@@ -122,6 +141,8 @@ public class SceneBuilder
 		if (_shared.TryGetValue(t, out c)) return c;
 		GameObject go = new GameObject(t.Name);
 		go.transform.parent = parent;
+		string tag;
+		if (Tags.TryGetValue(t.Name, out tag)) go.tag = tag;
 		c = go.AddComponent(t);
 		_shared[t] = c;
 		Fill(c);
@@ -139,19 +160,24 @@ public class SceneBuilder
 			string key = c.GetType().Name + "." + f.Name;
 			if (Empty.Contains(key) || Same.ContainsKey(key)) continue;
 			Type ft = f.FieldType;
+			string under;
+			Transform parent = Parents.TryGetValue(key, out under) ? Under(under) : c.transform;
 			if (ft.IsArray && typeof(UnityEngine.Object).IsAssignableFrom(ft.GetElementType()))
 			{
 				Array a = (Array)f.GetValue(c);
 				int n;
 				if (Lengths.TryGetValue(key, out n) || a == null) a = Array.CreateInstance(ft.GetElementType(), n);
 				for (int i = 0; i < a.Length; i++)
-					if (a.GetValue(i) == null) a.SetValue(Make(key, ft.GetElementType(), c.transform, f.Name + "[" + i + "]", i), i);
+					if (a.GetValue(i) == null) a.SetValue(Make(key, ft.GetElementType(), parent, f.Name + "[" + i + "]", i), i);
 				f.SetValue(c, a);
 			}
 			else if (typeof(UnityEngine.Object).IsAssignableFrom(ft) && (UnityEngine.Object)f.GetValue(c) == null)
-				f.SetValue(c, Make(key, ft, c.transform, f.Name, 0));
+				f.SetValue(c, Make(key, ft, parent, f.Name, 0));
 		}
 	}
+
+	/// <summary>The transform of the object at a path.</summary>
+	Transform Under(string path) { return ((Component)As(Find(path), typeof(Transform))).transform; }
 
 	object Make(string key, Type t, Transform parent, string name, int index)
 	{
