@@ -17,20 +17,43 @@ public class SceneBuilder
 	// Fields passed to Instantiate: built under an inactive holder, as prefabs are not in the scene.
 	static readonly HashSet<string> Prefabs = new HashSet<string>
 	{
+		"Game_Pong._goBounceEF",
+		"Game_Fighter._goLaserRTemp",
+		"Game_Fighter._goLaserBTemp",
+		"Game_Fighter._goEnemyBall_R",
+		"Game_Fighter._goEnemyBall_B",
+		"Game_Fighter._goKillMark",
+		"Game_Fighter._goKillNumber",
+		"Game_Shuriken._goShuriken",
+		"Game_Shuriken._goTargetBoard",
 		"SimulationMazeCube._goEffect",
 	};
 
 	// Components that the code expects on a field's object besides the field's own type.
 	static readonly Dictionary<string, Type[]> Components = new Dictionary<string, Type[]>
 	{
+		{ "Game_Pong._goBounceEF", new[] { typeof(Pong_GetPoint) } },
+		{ "Game_Fighter._goLaserRTemp", new[] { typeof(Auto_Laser) } },
+		{ "Game_Fighter._goLaserBTemp", new[] { typeof(Auto_Laser) } },
+		{ "Game_Fighter._goEnemyBall_R", new[] { typeof(Ball_Enemy) } },
+		{ "Game_Fighter._goEnemyBall_B", new[] { typeof(Ball_Enemy) } },
+		{ "Game_Fighter._goKillNumber", new[] { typeof(UILabel) } },
+		{ "Game_Shuriken._goShuriken", new[] { typeof(Auto_Shuriken) } },
 		{ "Simulation_Maze._trCube", new[] { typeof(SimulationMazeCube) } },
 		{ "Simulation_Maze._goPointBall", new[] { typeof(SimulationMazeBall) } },
 		{ "Simulation_Cliff._trCube", new[] { typeof(SimulationCliffCube) } },
 	};
 
-	// Tags that the triggers compare.
+	// Tags that the triggers compare (by field key, or by type name for a script built from Parents).
 	static readonly Dictionary<string, string> Tags = new Dictionary<string, string>
 	{
+		{ "Game_Pong._trBar1P", "Bar" },
+		{ "Game_Pong._trBar2P", "Bar" },
+		{ "Game_Fighter._goLaserRTemp", "LaserR" },
+		{ "Game_Fighter._goLaserBTemp", "LaserB" },
+		{ "Game_Fighter._aniFrghter", "Player" },
+		{ "Auto_TargetBoard", "TargetBoard" },
+		{ "Game_Maze._trTarget", "Ball" },
 		{ "Simulation_Maze._goPointBall", "Ball" },
 		{ "Simulation_Cliff._trDust", "Dust" },
 	};
@@ -46,6 +69,9 @@ public class SceneBuilder
 	{
 		{ "Main._goMode", new[] { "UIMINI", "Game_Pong", "Game_Fighter", "Game_Shuriken", "Game_Maze", "Game_Pump",
 			"Game_Drone", "Game_Drive", "Simulation_Maze", "Simulation_Line", "Simulation_Cliff", "Control_Input" } },
+		{ "Auto_TargetBoard._goTargetBoard", new[] { "Game_Shuriken._goTargetBoard" } },
+		{ "Game_Maze._trCube", new[] { "Game_Maze._Game_Maze_Cube" } },
+		{ "Game_Maze._ccCube", new[] { "Game_Maze._Game_Maze_Cube" } },
 		{ "Simulation_Maze._ccCube", new[] { "Simulation_Maze._trCube" } },
 		{ "Simulation_Maze._BoxCollider", new[] { "Simulation_Maze._trCube" } },
 		{ "Simulation_Line._goLineTracer", new[] { "Simulation_Line._scrLineTracer" } },
@@ -53,9 +79,13 @@ public class SceneBuilder
 		{ "Simulation_Cliff._BoxCollider", new[] { "Simulation_Cliff._trCube" } },
 	};
 
-	// Fields whose object sits under another field's object (a path).
+	// Objects that sit under the object at a path: a field's (by its key), or a script's that no
+	// field points at (by its type name).
 	static readonly Dictionary<string, string> Parents = new Dictionary<string, string>
 	{
+		{ "Auto_TargetBoard", "Game_Shuriken._goTargetBoard" },
+		{ "Game_Maze._trMovePoint", "Game_Maze._Game_Maze_Cube" },
+		{ "Game_Maze_Camera", "Game_Maze._trCamersCase" },
 		{ "Simulation_Maze._trMovePoint", "Simulation_Maze._trCube" },
 	};
 
@@ -72,9 +102,11 @@ public class SceneBuilder
 			"Change_MoveTime4", "Change_MoveTime5", "Change_MoveTime6", "Change_MoveTime7" } },
 	};
 
-	// Values set in the scene for plain fields, by the index of the object in its array.
+	// Values set in the scene for plain fields, by the index of the object in its array; a key may
+	// also name the field that holds the object ("Owner.field.plainField").
 	static readonly Dictionary<string, Func<int, object>> Values = new Dictionary<string, Func<int, object>>
 	{
+		{ "Game_Fighter._goEnemyBall_B._bIsRed", i => false },
 		{ "EachLineStepCell._nCellNumber", i => i + 1 },
 	};
 
@@ -109,6 +141,9 @@ public class SceneBuilder
 		_goPrefabs.SetActive(false);
 		main = (Main)Shared(typeof(Main), null);
 		foreach (Type t in Roots) Shared(t, null);
+		foreach (KeyValuePair<string, string> p in Parents)
+			if (p.Key.IndexOf('.') < 0) Shared(typeof(Main).Assembly.GetType(p.Key), Under(p.Value));
+			else Under(p.Key).parent = Under(p.Value);
 		foreach (KeyValuePair<string, string[]> link in Same)
 		{
 			string[] key = link.Key.Split('.');
@@ -123,8 +158,6 @@ public class SceneBuilder
 			}
 			else f.SetValue(owner, targets[0]);
 		}
-		foreach (KeyValuePair<string, string> p in Parents)
-			((Transform)As(Find(p.Key), typeof(Transform))).parent = (Transform)As(Find(p.Value), typeof(Transform));
 	}
 
 	/// <summary>The scene's one instance of a manager script (Main, RobotConnector, UIMINI, Game_*,
@@ -142,6 +175,8 @@ public class SceneBuilder
 		if (_shared.TryGetValue(t, out c)) return c;
 		GameObject go = new GameObject(t.Name);
 		go.transform.parent = parent;
+		string tag;
+		if (Tags.TryGetValue(t.Name, out tag)) go.tag = tag;
 		c = go.AddComponent(t);
 		_shared[t] = c;
 		Fill(c);
@@ -177,6 +212,9 @@ public class SceneBuilder
 		}
 	}
 
+	/// <summary>The transform of the object at a path.</summary>
+	Transform Under(string path) { return (Transform)As(Find(path), typeof(Transform)); }
+
 	object Make(string key, Type t, Transform parent, string name, int index)
 	{
 		if (t == typeof(Material) || t == typeof(Texture))
@@ -205,7 +243,8 @@ public class SceneBuilder
 		{
 			Func<int, object> value;
 			foreach (FieldInfo f in s.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-				if (Values.TryGetValue(s.GetType().Name + "." + f.Name, out value)) f.SetValue(s, value(index));
+				if (Values.TryGetValue(key + "." + f.Name, out value) || Values.TryGetValue(s.GetType().Name + "." + f.Name, out value))
+					f.SetValue(s, value(index));
 			if (IsScript(s.GetType())) Fill(s);
 		}
 		return (object)made ?? go;
