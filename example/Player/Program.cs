@@ -54,8 +54,13 @@ public class Program
 				case "click": return Click(w[1], w.Length > 2 && w[2] == "right");
 				case "key": return Key(w[1], (KeyCode)Enum.Parse(typeof(KeyCode), w[2]));
 				case "mouse":
+					if (w[1] == "wheel")
+					{
+						Input.mouseScrollDelta = new Vector2(0, Number(w[2]));
+						return null;
+					}
 					Input.mousePosition = new Vector3(Number(w[2]), Number(w[3]), 0);
-					Input.MouseButton(0, w[1] == "down");
+					if (w[1] != "move") Input.MouseButton(0, w[1] == "down");
 					return null;
 				case "set": return Set(w[1], string.Join(" ", w, 2, w.Length - 2));
 				case "trigger": return Contact(w[1], w[2], w.Length > 3 ? "OnTrigger" + Char.ToUpper(w[3][0]) + w[3].Substring(1) : "OnTriggerEnter");
