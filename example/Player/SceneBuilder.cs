@@ -17,21 +17,58 @@ public class SceneBuilder
 	// Fields passed to Instantiate: built under an inactive holder, as prefabs are not in the scene.
 	static readonly HashSet<string> Prefabs = new HashSet<string>
 	{
+		"Control_Input._goObj_Cube",
+		"Control_Input._goObj_Cylinder",
+		"Control_Input._goObj_CubeSlash",
+		"Control_Drone._goBullet",
 	};
 
 	// Components that the code expects on a field's object besides the field's own type.
 	static readonly Dictionary<string, Type[]> Components = new Dictionary<string, Type[]>
 	{
+		{ "Control_Input._goObj_Cube", new[] { typeof(Each_Cube) } },
+		{ "Each_Cube._trHead", new[] { typeof(Each_Cube_Col) } },
+		{ "Each_Cube._goPointItem", new[] { typeof(Each_Cube_ColPoint) } },
+		{ "Each_Cube._goDestroyItem", new[] { typeof(Each_Cube_ColDestroy) } },
+		{ "Control_Input._goObj_Cylinder", new[] { typeof(Each_Cylinder) } },
+		{ "Control_Input._goObj_CubeSlash", new[] { typeof(Each_CubeSlash) } },
+		{ "Control_Drone._goBullet", new[] { typeof(Each_Bullet), typeof(Rigidbody) } },
 	};
 
 	// Tags that the triggers compare.
 	static readonly Dictionary<string, string> Tags = new Dictionary<string, string>
 	{
+		{ "Control_Input._goDrone", "Player" },
+		{ "Control_Input._goCar", "Player" },
+		{ "Control_Input._goBall", "Ball" },
+		{ "Control_Drone._goBullet", "Bullet" },
 	};
 
 	// Fields that the code itself fills while it runs: empty in the scene.
 	static readonly HashSet<string> Empty = new HashSet<string>
 	{
+		"Control_Input._curScrBG_Cell",
+		"Control_Input._selScrBaseBoard",
+		"Control_Input._selScrDrone",
+		"Control_Input._selScrCar",
+		"Control_Input._selScrBowlingPin",
+		"Control_Input._selScrBall",
+		"Control_Input._selScrTimer",
+		"Control_Board._scrCur_EachControl",
+		"Control_Drone._scrCur_EachControl",
+		"Control_Car._scrCur_EachControl",
+		"Control_Ball._scrCur_EachControl",
+		"Each_BGCell._goObject",
+		"Each_BGCell._Each_Cube",
+		"Each_BGCell._Each_CubeSlash",
+		"Each_Cube._Each_BGCell",
+		"Each_Cylinder._Each_BGCell",
+		"Each_CubeSlash._Each_BGCell",
+		"Click_CodingDrone._Each_BGCell",
+		"Click_Ball._Each_BGCell",
+		"Click_BowlingPin._Each_BGCell",
+		"Auto_CamZoom._trTarget",
+		"Each_Bullet._LookTarget",
 	};
 
 	// Fields that point at an object built for another field (a path, or several for an array).
@@ -39,11 +76,28 @@ public class SceneBuilder
 	{
 		{ "Main._goMode", new[] { "UIMINI", "Game_Pong", "Game_Fighter", "Game_Shuriken", "Game_Maze", "Game_Pump",
 			"Game_Drone", "Game_Drive", "Simulation_Maze", "Simulation_Line", "Simulation_Cliff", "Control_Input" } },
+		{ "Control_Input._trCameraOuter", new[] { "Control_Input._Auto_CamPosition" } },
+		{ "Control_Input._Click_CodingDrone", new[] { "Control_Input._goDrone" } },
+		{ "Control_Input._Click_CodingCar", new[] { "Control_Input._goCar" } },
+		{ "Control_Board._trBaseBoard", new[] { "Control_Input._trBaseBoard" } },
+		{ "Control_Drone._rbDrone", new[] { "Control_Input._goDrone" } },
+		{ "Control_Drone._trDrone", new[] { "Control_Input._goDrone" } },
+		{ "Control_Car._rbCar", new[] { "Control_Input._goCar" } },
+		{ "Control_Ball._rbBall", new[] { "Control_Input._goBall" } },
 	};
 
 	// Values set in the scene for plain fields, by the index of the object in its array.
 	static readonly Dictionary<string, Func<int, object>> Values = new Dictionary<string, Func<int, object>>
 	{
+		{ "Each_BGCell._nPositionNumber", i => i },
+	};
+
+	// Objects that sit on another field's object, at a local position (the markers of a body).
+	static readonly Dictionary<string, Tuple<string, Vector3>> Places = new Dictionary<string, Tuple<string, Vector3>>
+	{
+		{ "Control_Drone._trUp", Tuple.Create("Control_Input._goDrone", Vector3.up) },
+		{ "Control_Drone._trLeft", Tuple.Create("Control_Input._goDrone", Vector3.left) },
+		{ "Control_Drone._trForward", Tuple.Create("Control_Input._goDrone", Vector3.forward) },
 	};
 
 	// Scripts that no field points at but that run by themselves.
@@ -84,6 +138,12 @@ public class SceneBuilder
 				f.SetValue(owner, a);
 			}
 			else f.SetValue(owner, targets[0]);
+		}
+		foreach (KeyValuePair<string, Tuple<string, Vector3>> place in Places)
+		{
+			Transform t = (Transform)As(Find(place.Key), typeof(Transform));
+			t.parent = (Transform)As(Find(place.Value.Item1), typeof(Transform));
+			t.localPosition = place.Value.Item2;
 		}
 	}
 
