@@ -23,7 +23,7 @@ public class Control_Input : MonoBehaviour
 
     public Transform _trBaseBoard;
 
-    public GameObject[] _goSelectItemUI = new GameObject[9];
+    public GameObject[] _goSelectItemUI = new GameObject[10];
     public GameObject _goGroundBtns;
     public GameObject _goGroundObject;
     public GameObject _goGround;
@@ -989,7 +989,7 @@ public class Control_Input : MonoBehaviour
                 _lblCubeSlashHight.text = _curScrBG_Cell._nLevel.ToString();
                 break;
             case EObject.TIMER: _goSelectItemUI[8].SetActive(true); break;
-            // Index 9 needs _goSelectItemUI to hold at least 10 entries.
+            // Index 9 is the panel for an empty cell.
             case EObject.NONE: _goSelectItemUI[9].SetActive(true); break;
             default: break;
         }
