@@ -27,6 +27,10 @@ public class SceneBuilder
 		"Game_Shuriken._goShuriken",
 		"Game_Shuriken._goTargetBoard",
 		"SimulationMazeCube._goEffect",
+		"Control_Input._goObj_Cube",
+		"Control_Input._goObj_Cylinder",
+		"Control_Input._goObj_CubeSlash",
+		"Control_Drone._goBullet",
 	};
 
 	// Components that the code expects on a field's object besides the field's own type.
@@ -42,6 +46,13 @@ public class SceneBuilder
 		{ "Simulation_Maze._trCube", new[] { typeof(SimulationMazeCube) } },
 		{ "Simulation_Maze._goPointBall", new[] { typeof(SimulationMazeBall) } },
 		{ "Simulation_Cliff._trCube", new[] { typeof(SimulationCliffCube) } },
+		{ "Control_Input._goObj_Cube", new[] { typeof(Each_Cube) } },
+		{ "Each_Cube._trHead", new[] { typeof(Each_Cube_Col) } },
+		{ "Each_Cube._goPointItem", new[] { typeof(Each_Cube_ColPoint) } },
+		{ "Each_Cube._goDestroyItem", new[] { typeof(Each_Cube_ColDestroy) } },
+		{ "Control_Input._goObj_Cylinder", new[] { typeof(Each_Cylinder) } },
+		{ "Control_Input._goObj_CubeSlash", new[] { typeof(Each_CubeSlash) } },
+		{ "Control_Drone._goBullet", new[] { typeof(Each_Bullet), typeof(Rigidbody) } },
 	};
 
 	// Tags that the triggers compare (by field key, or by type name for a script built from Parents).
@@ -56,12 +67,38 @@ public class SceneBuilder
 		{ "Game_Maze._trTarget", "Ball" },
 		{ "Simulation_Maze._goPointBall", "Ball" },
 		{ "Simulation_Cliff._trDust", "Dust" },
+		{ "Control_Input._goDrone", "Player" },
+		{ "Control_Input._goCar", "Player" },
+		{ "Control_Input._goBall", "Ball" },
+		{ "Control_Drone._goBullet", "Bullet" },
 	};
 
 	// Fields that the code itself fills while it runs: empty in the scene.
 	static readonly HashSet<string> Empty = new HashSet<string>
 	{
 		"Simulation_Line._scrCurPoint",
+		"Control_Input._curScrBG_Cell",
+		"Control_Input._selScrBaseBoard",
+		"Control_Input._selScrDrone",
+		"Control_Input._selScrCar",
+		"Control_Input._selScrBowlingPin",
+		"Control_Input._selScrBall",
+		"Control_Input._selScrTimer",
+		"Control_Board._scrCur_EachControl",
+		"Control_Drone._scrCur_EachControl",
+		"Control_Car._scrCur_EachControl",
+		"Control_Ball._scrCur_EachControl",
+		"Each_BGCell._goObject",
+		"Each_BGCell._Each_Cube",
+		"Each_BGCell._Each_CubeSlash",
+		"Each_Cube._Each_BGCell",
+		"Each_Cylinder._Each_BGCell",
+		"Each_CubeSlash._Each_BGCell",
+		"Click_CodingDrone._Each_BGCell",
+		"Click_Ball._Each_BGCell",
+		"Click_BowlingPin._Each_BGCell",
+		"Auto_CamZoom._trTarget",
+		"Each_Bullet._LookTarget",
 	};
 
 	// Fields that point at an object built for another field (a path, or several for an array).
@@ -77,6 +114,14 @@ public class SceneBuilder
 		{ "Simulation_Line._goLineTracer", new[] { "Simulation_Line._scrLineTracer" } },
 		{ "Simulation_Cliff._rigCube", new[] { "Simulation_Cliff._trCube" } },
 		{ "Simulation_Cliff._BoxCollider", new[] { "Simulation_Cliff._trCube" } },
+		{ "Control_Input._trCameraOuter", new[] { "Control_Input._Auto_CamPosition" } },
+		{ "Control_Input._Click_CodingDrone", new[] { "Control_Input._goDrone" } },
+		{ "Control_Input._Click_CodingCar", new[] { "Control_Input._goCar" } },
+		{ "Control_Board._trBaseBoard", new[] { "Control_Input._trBaseBoard" } },
+		{ "Control_Drone._rbDrone", new[] { "Control_Input._goDrone" } },
+		{ "Control_Drone._trDrone", new[] { "Control_Input._goDrone" } },
+		{ "Control_Car._rbCar", new[] { "Control_Input._goCar" } },
+		{ "Control_Ball._rbBall", new[] { "Control_Input._goBall" } },
 	};
 
 	// Objects that sit under the object at a path: a field's (by its key), or a script's that no
@@ -108,12 +153,21 @@ public class SceneBuilder
 	{
 		{ "Game_Fighter._goEnemyBall_B._bIsRed", i => false },
 		{ "EachLineStepCell._nCellNumber", i => i + 1 },
+		{ "Each_BGCell._nPositionNumber", i => i },
 	};
 
 	// Widgets that start disabled.
 	static readonly HashSet<string> Disabled = new HashSet<string>
 	{
 		"UIMINI._sprCheckMotion", "UIMINI._sprCheckAltitude",
+	};
+
+	// Objects that sit on another field's object, at a local position (the markers of a body).
+	static readonly Dictionary<string, Tuple<string, Vector3>> Places = new Dictionary<string, Tuple<string, Vector3>>
+	{
+		{ "Control_Drone._trUp", Tuple.Create("Control_Input._goDrone", Vector3.up) },
+		{ "Control_Drone._trLeft", Tuple.Create("Control_Input._goDrone", Vector3.left) },
+		{ "Control_Drone._trForward", Tuple.Create("Control_Input._goDrone", Vector3.forward) },
 	};
 
 	// Scripts that no field points at but that run by themselves.
@@ -157,6 +211,11 @@ public class SceneBuilder
 				f.SetValue(owner, a);
 			}
 			else f.SetValue(owner, targets[0]);
+		}
+		foreach (KeyValuePair<string, Tuple<string, Vector3>> place in Places)
+		{
+			Under(place.Key).parent = Under(place.Value.Item1);
+			Under(place.Key).localPosition = place.Value.Item2;
 		}
 	}
 
