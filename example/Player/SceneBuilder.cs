@@ -145,6 +145,14 @@ public class SceneBuilder
 		{ "Simulation_Maze._scrSliderR", new[] { "SensorLength_R" } },
 		{ "Simulation_Cliff._sliMoveTime", new[] { "Change_MoveTime1", "Change_MoveTime2", "Change_MoveTime3",
 			"Change_MoveTime4", "Change_MoveTime5", "Change_MoveTime6", "Change_MoveTime7" } },
+		{ "Each_Control_Board._UISlUp", new[] { "Over_SlideUp" } },
+		{ "Each_Control_Board._UISlDown", new[] { "Over_SlideDown" } },
+		{ "Each_Control_Drone._UISlUp", new[] { "Over_SlideUp" } },
+		{ "Each_Control_Drone._UISlDown", new[] { "Over_SlideDown" } },
+		{ "Each_Control_Car._UISlUp", new[] { "Over_SlideUp" } },
+		{ "Each_Control_Car._UISlDown", new[] { "Over_SlideDown" } },
+		{ "Each_Control_Ball._UISlUp", new[] { "Over_SlideUp" } },
+		{ "Each_Control_Ball._UISlDown", new[] { "Over_SlideDown" } },
 	};
 
 	// Values set in the scene for plain fields, by the index of the object in its array; a key may
