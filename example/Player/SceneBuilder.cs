@@ -34,7 +34,8 @@ public class SceneBuilder
 	{
 	};
 
-	// Fields that point at an object built for another field (a path, or several for an array).
+	// Fields that point at an object built for another field (a path, or several for an array); in a
+	// script that is not shared, the path starts at the script itself.
 	static readonly Dictionary<string, string[]> Same = new Dictionary<string, string[]>
 	{
 		{ "Main._goMode", new[] { "UIMINI", "Game_Pong", "Game_Fighter", "Game_Shuriken", "Game_Maze", "Game_Pump",
@@ -74,7 +75,9 @@ public class SceneBuilder
 		foreach (KeyValuePair<string, string[]> link in Same)
 		{
 			string[] key = link.Key.Split('.');
-			Component owner = _shared[_shared.Keys.First(t => t.Name == key[0])];
+			Type type = _shared.Keys.FirstOrDefault(t => t.Name == key[0]);
+			if (type == null) continue; // a script that is not shared: linked in Fill
+			Component owner = _shared[type];
 			FieldInfo f = owner.GetType().GetField(key[1]);
 			object[] targets = link.Value.Select(p => As(Find(p), f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType)).ToArray();
 			if (f.FieldType.IsArray)
@@ -117,8 +120,11 @@ public class SceneBuilder
 		{
 			if (f.IsNotSerialized || f.DeclaringType.Assembly != typeof(Main).Assembly) continue;
 			string key = c.GetType().Name + "." + f.Name;
-			if (Empty.Contains(key) || Same.ContainsKey(key)) continue;
 			Type ft = f.FieldType;
+			string[] same;
+			if (Same.TryGetValue(key, out same) && !IsShared(c.GetType()))
+				f.SetValue(c, As(same[0].Split('.').Aggregate((object)c, Member), ft)); // the path starts at the script itself
+			if (Empty.Contains(key) || same != null) continue;
 			if (ft.IsArray && typeof(UnityEngine.Object).IsAssignableFrom(ft.GetElementType()))
 			{
 				Array a = (Array)f.GetValue(c);
@@ -195,7 +201,7 @@ public class SceneBuilder
 		PropertyInfo p = f == null ? t.GetProperty(part) : null;
 		if (f == null && p == null) throw new ArgumentException("no " + part + " in " + t.Name);
 		object v = f != null ? f.GetValue(o) : p.GetValue(o, null);
-		return index < 0 ? v : ((IList)v)[index];
+		return index < 0 ? v : ((IEnumerable)v).Cast<object>().ElementAt(index); // a Transform's children too
 	}
 
 	/// <summary>The object, or its component of the wanted type (added if the scene lacks it).</summary>
