@@ -17,16 +17,25 @@ public class SceneBuilder
 	// Fields passed to Instantiate: built under an inactive holder, as prefabs are not in the scene.
 	static readonly HashSet<string> Prefabs = new HashSet<string>
 	{
+		"Game_Pump._goEffect",
+		"Game_Drone._goWall",
+		"Each_Wall._goWallCrash",
 	};
 
 	// Components that the code expects on a field's object besides the field's own type.
 	static readonly Dictionary<string, Type[]> Components = new Dictionary<string, Type[]>
 	{
+		{ "Game_Pump._goEffect", new[] { typeof(Each_WallCrash) } },
+		{ "Game_Drone._goWall", new[] { typeof(Each_Wall) } },
+		{ "Each_Wall._goWallCrash", new[] { typeof(Each_WallCrash) } },
+		{ "Game_Drive._goCar", new[] { typeof(MiniGame_CarCol) } },
 	};
 
 	// Tags that the triggers compare.
 	static readonly Dictionary<string, string> Tags = new Dictionary<string, string>
 	{
+		{ "Game_Drone._trDrone", "Player" },
+		{ "Game_Drive._goCarBall", "MiniGameBall" },
 	};
 
 	// Fields that the code itself fills while it runs: empty in the scene.
@@ -40,6 +49,10 @@ public class SceneBuilder
 	{
 		{ "Main._goMode", new[] { "UIMINI", "Game_Pong", "Game_Fighter", "Game_Shuriken", "Game_Maze", "Game_Pump",
 			"Game_Drone", "Game_Drive", "Simulation_Maze", "Simulation_Line", "Simulation_Cliff", "Control_Input" } },
+		{ "Each_Wall._goWallCase", new[] { "gameObject" } },
+		{ "Each_Wall._trWallCase", new[] { "transform" } },
+		{ "Game_Drive._trCar", new[] { "Game_Drive._goCar" } },
+		{ "Game_Drive._trCarBall", new[] { "Game_Drive._goCarBall" } },
 	};
 
 	// Values set in the scene for plain fields, by the index of the object in its array.
