@@ -7,8 +7,8 @@ using Xunit;
 public class GamesTests
 {
 	const string Ball = "Game_Pong._scrBall1";
-	const string Enemy = "Game_Fighter._goBallCase.transform._children";
-	const string Case = "Game_Shuriken._goShurikenCase.transform._children";
+	const string Enemy = "Game_Fighter._goBallCase.transform";
+	const string Case = "Game_Shuriken._goShurikenCase.transform";
 
 	// Runs frames as fast as they go (the device's data waits in the port) until the condition holds.
 	static void RunUntil(Program host, System.Func<bool> condition)
@@ -70,7 +70,7 @@ public class GamesTests
 			device.Command("LX 50");
 			Rig.WaitFor(host, () => fighter._nFighterAngle == 20);
 			RunUntil(host, () => fighter._goBallCase.transform.childCount >= 2);
-			for (int i = 0; i < 6; i++) host.Execute("trigger " + Enemy + "[0] Game_Fighter._goLaserCase.transform._children[0]");
+			for (int i = 0; i < 6; i++) host.Execute("trigger " + Enemy + "[0] Game_Fighter._goLaserCase.transform[0]");
 			Assert.Equal("1", fighter._lblKillEnemy.text);
 			Assert.Equal(2, fighter._goKillMarkCase.transform.childCount);
 			host.Execute("trigger " + Enemy + "[1] Game_Fighter._aniFrghter");
@@ -111,7 +111,7 @@ public class GamesTests
 			device.Command("RY 100");
 			Rig.WaitFor(host, () => shuriken._nShuriken_Step == 3);
 			Assert.True(shuriken._sprUI_Shuriken.enabled);
-			host.Execute("trigger " + Case + "[1] " + Case + "[0]._children[0]");
+			host.Execute("trigger " + Case + "[1] " + Case + "[0].transform[0]");
 			Assert.Equal("5", shuriken._goShurikenCase.GetComponentInChildren<Auto_TargetBoard>()._lblScore.text);
 			Assert.True(shuriken._sprSurikenNum[0].enabled);
 			Assert.True(shuriken._sprSurikenCaseNum[0].enabled);
@@ -136,7 +136,7 @@ public class GamesTests
 			Transform board = (Transform)host.scene.Find(Case + "[0]");
 			((Transform)host.scene.Find(Case + "[1]")).position = board.position + new Vector3(d * board.localScale.x, 0, 0);
 			int before = shuriken._nPoint;
-			host.Execute("trigger " + Case + "[1] " + Case + "[0]._children[0]");
+			host.Execute("trigger " + Case + "[1] " + Case + "[0].transform[0]");
 			points.Add(shuriken._nPoint - before);
 		}
 		Assert.Equal(new[] { 10, 9, 8, 7, 6, 5 }, points);

@@ -31,6 +31,9 @@ public class SceneBuilder
 		"Control_Input._goObj_Cylinder",
 		"Control_Input._goObj_CubeSlash",
 		"Control_Drone._goBullet",
+		"Game_Pump._goEffect",
+		"Game_Drone._goWall",
+		"Each_Wall._goWallCrash",
 	};
 
 	// Components that the code expects on a field's object besides the field's own type.
@@ -44,6 +47,7 @@ public class SceneBuilder
 		{ "Game_Fighter._goKillNumber", new[] { typeof(UILabel) } },
 		{ "Game_Shuriken._goShuriken", new[] { typeof(Auto_Shuriken) } },
 		{ "Simulation_Maze._trCube", new[] { typeof(SimulationMazeCube) } },
+		{ "SimulationMazeCube._goEffect", new[] { typeof(Each_WallCrash) } },
 		{ "Simulation_Maze._goPointBall", new[] { typeof(SimulationMazeBall) } },
 		{ "Simulation_Cliff._trCube", new[] { typeof(SimulationCliffCube) } },
 		{ "Control_Input._goObj_Cube", new[] { typeof(Each_Cube) } },
@@ -53,6 +57,10 @@ public class SceneBuilder
 		{ "Control_Input._goObj_Cylinder", new[] { typeof(Each_Cylinder) } },
 		{ "Control_Input._goObj_CubeSlash", new[] { typeof(Each_CubeSlash) } },
 		{ "Control_Drone._goBullet", new[] { typeof(Each_Bullet), typeof(Rigidbody) } },
+		{ "Game_Pump._goEffect", new[] { typeof(Each_WallCrash) } },
+		{ "Game_Drone._goWall", new[] { typeof(Each_Wall) } },
+		{ "Each_Wall._goWallCrash", new[] { typeof(Each_WallCrash) } },
+		{ "Game_Drive._goCar", new[] { typeof(MiniGame_CarCol) } },
 	};
 
 	// Tags that the triggers compare (by field key, or by type name for a script built from Parents).
@@ -71,6 +79,8 @@ public class SceneBuilder
 		{ "Control_Input._goCar", "Player" },
 		{ "Control_Input._goBall", "Ball" },
 		{ "Control_Drone._goBullet", "Bullet" },
+		{ "Game_Drone._trDrone", "Player" },
+		{ "Game_Drive._goCarBall", "MiniGameBall" },
 	};
 
 	// Fields that the code itself fills while it runs: empty in the scene.
@@ -101,12 +111,13 @@ public class SceneBuilder
 		"Each_Bullet._LookTarget",
 	};
 
-	// Fields that point at an object built for another field (a path, or several for an array).
+	// Fields that point at an object built for another field (a path, or several for an array); in a
+	// script that is not shared, the path starts at the script itself.
 	static readonly Dictionary<string, string[]> Same = new Dictionary<string, string[]>
 	{
 		{ "Main._goMode", new[] { "UIMINI", "Game_Pong", "Game_Fighter", "Game_Shuriken", "Game_Maze", "Game_Pump",
 			"Game_Drone", "Game_Drive", "Simulation_Maze", "Simulation_Line", "Simulation_Cliff", "Control_Input" } },
-		{ "Auto_TargetBoard._goTargetBoard", new[] { "Game_Shuriken._goTargetBoard" } },
+		{ "Auto_TargetBoard._goTargetBoard", new[] { "transform.parent.gameObject" } },
 		{ "Game_Maze._trCube", new[] { "Game_Maze._Game_Maze_Cube" } },
 		{ "Game_Maze._ccCube", new[] { "Game_Maze._Game_Maze_Cube" } },
 		{ "Simulation_Maze._ccCube", new[] { "Simulation_Maze._trCube" } },
@@ -122,6 +133,10 @@ public class SceneBuilder
 		{ "Control_Drone._trDrone", new[] { "Control_Input._goDrone" } },
 		{ "Control_Car._rbCar", new[] { "Control_Input._goCar" } },
 		{ "Control_Ball._rbBall", new[] { "Control_Input._goBall" } },
+		{ "Each_Wall._goWallCase", new[] { "gameObject" } },
+		{ "Each_Wall._trWallCase", new[] { "transform" } },
+		{ "Game_Drive._trCar", new[] { "Game_Drive._goCar" } },
+		{ "Game_Drive._trCarBall", new[] { "Game_Drive._goCarBall" } },
 	};
 
 	// Objects that sit under the object at a path: a field's (by its key), or a script's that no
@@ -129,8 +144,10 @@ public class SceneBuilder
 	static readonly Dictionary<string, string> Parents = new Dictionary<string, string>
 	{
 		{ "Auto_TargetBoard", "Game_Shuriken._goTargetBoard" },
+		{ "Game_Pong._lblBounce", "Game_Pong._trEFParent" },
 		{ "Game_Maze._trMovePoint", "Game_Maze._Game_Maze_Cube" },
 		{ "Game_Maze_Camera", "Game_Maze._trCamersCase" },
+		{ "Game_Drive._trTracePoint", "Game_Drive._goCar" },
 		{ "Simulation_Maze._trMovePoint", "Simulation_Maze._trCube" },
 	};
 
@@ -209,7 +226,9 @@ public class SceneBuilder
 		foreach (KeyValuePair<string, string[]> link in Same)
 		{
 			string[] key = link.Key.Split('.');
-			Component owner = _shared[_shared.Keys.First(t => t.Name == key[0])];
+			Type type = _shared.Keys.FirstOrDefault(t => t.Name == key[0] && IsShared(t));
+			if (type == null) continue; // a script that is not shared: linked in Fill
+			Component owner = _shared[type];
 			FieldInfo f = owner.GetType().GetField(key[1]);
 			object[] targets = link.Value.Select(p => As(Find(p), f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType)).ToArray();
 			if (f.FieldType.IsArray)
@@ -259,8 +278,11 @@ public class SceneBuilder
 		{
 			if (f.IsNotSerialized || f.DeclaringType.Assembly != typeof(Main).Assembly) continue;
 			string key = c.GetType().Name + "." + f.Name;
-			if (Empty.Contains(key) || Same.ContainsKey(key)) continue;
 			Type ft = f.FieldType;
+			string[] same;
+			if (Same.TryGetValue(key, out same) && !IsShared(c.GetType()))
+				f.SetValue(c, As(same[0].Split('.').Aggregate((object)c, Member), ft)); // the path starts at the script itself
+			if (Empty.Contains(key) || same != null) continue;
 			if (ft.IsArray && typeof(UnityEngine.Object).IsAssignableFrom(ft.GetElementType()))
 			{
 				Array a = (Array)f.GetValue(c);
@@ -346,7 +368,7 @@ public class SceneBuilder
 		PropertyInfo p = f == null ? t.GetProperty(part) : null;
 		if (f == null && p == null) throw new ArgumentException("no " + part + " in " + t.Name);
 		object v = f != null ? f.GetValue(o) : p.GetValue(o, null);
-		return index < 0 ? v : ((IList)v)[index];
+		return index < 0 ? v : ((IEnumerable)v).Cast<object>().ElementAt(index); // a Transform's children too
 	}
 
 	/// <summary>The object, or its component of the wanted type (added if the scene lacks it).</summary>
