@@ -9,11 +9,6 @@ using UnityEngine;
 
 public class SceneBuilder
 {
-	// Lengths of arrays that the code indexes and that have no initializer.
-	static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
-	{
-	};
-
 	// Fields passed to Instantiate: built under an inactive holder, as prefabs are not in the scene.
 	static readonly HashSet<string> Prefabs = new HashSet<string>
 	{
@@ -285,12 +280,10 @@ public class SceneBuilder
 			if (Empty.Contains(key) || same != null) continue;
 			if (ft.IsArray && typeof(UnityEngine.Object).IsAssignableFrom(ft.GetElementType()))
 			{
+				// Arrays keep the length of their initializer.
 				Array a = (Array)f.GetValue(c);
-				int n;
-				if (Lengths.TryGetValue(key, out n) || a == null) a = Array.CreateInstance(ft.GetElementType(), n);
 				for (int i = 0; i < a.Length; i++)
 					if (a.GetValue(i) == null) a.SetValue(Make(key, ft.GetElementType(), c.transform, f.Name + "[" + i + "]", i), i);
-				f.SetValue(c, a);
 			}
 			else if (typeof(UnityEngine.Object).IsAssignableFrom(ft) && (UnityEngine.Object)f.GetValue(c) == null)
 				f.SetValue(c, Make(key, ft, c.transform, f.Name, 0));
