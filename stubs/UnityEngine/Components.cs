@@ -8,7 +8,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 	}
 
 	public class BoxCollider : Collider { }
@@ -32,28 +31,22 @@ namespace UnityEngine
 		public Collider collider;
 	}
 
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
 		public float drag;
-		public float angularDrag = 0.05f;
-		public float mass = 1f;
-		public bool isKinematic;
 
-		public void AddForce(Vector3 force) { if (!isKinematic) velocity = velocity + force / mass * Time.fixedDeltaTime; }
+		// A body of mass 1: a force changes the velocity by force x time.
+		public void AddForce(Vector3 force) { velocity = velocity + force * Time.fixedDeltaTime; }
 		public void AddRelativeForce(Vector3 force) { AddForce(transform.rotation * force); }
-		public void AddTorque(Vector3 torque) { if (!isKinematic) angularVelocity = angularVelocity + torque / mass * Time.fixedDeltaTime; }
+		public void AddTorque(Vector3 torque) { angularVelocity = angularVelocity + torque * Time.fixedDeltaTime; }
 
 		// One fixed step of motion: drag, then velocity moves the body and angular velocity turns it.
 		internal void Step()
 		{
-			if (isKinematic) return;
 			float dt = Time.fixedDeltaTime;
 			velocity = velocity * System.Math.Max(0f, 1f - drag * dt);
-			angularVelocity = angularVelocity * System.Math.Max(0f, 1f - angularDrag * dt);
 			transform.position = transform.position + velocity * dt;
 			float rad = angularVelocity.magnitude * dt;
 			if (rad > 0) transform.rotation = Quaternion.AngleAxis(rad * Mathf.Rad2Deg, angularVelocity) * transform.rotation;
