@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 public class CodingBoardTests
@@ -35,6 +36,11 @@ public class CodingBoardTests
 			Rig.WaitFor(host, () => ci._Control_Drone._scrEachControl_F._nFinalOutValue == 60);
 			host.Execute("frames 30");
 			Assert.True(ci._goDrone.transform.position.z > z + 1);
+			host.Execute("click Control_Input.Rotate_CamMode");
+			host.Execute("click Control_Input.Rotate_CamMode");
+			host.Execute("frames 60");
+			Assert.Equal(ECAMMODE.TRACE1, ci._curCamMode);
+			Assert.True(Vector3.Distance(ci._Auto_CamZoom.transform.position, ci._goDrone.transform.position) < 5);
 			Assert.False(ci._goSuccess.activeSelf);
 			host.Execute("trigger Control_Input._scrBG_Cell[45]._Each_Cube._trHead Control_Input._goDrone");
 			Assert.True(ci._goSuccess.activeSelf);

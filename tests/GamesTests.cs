@@ -31,12 +31,15 @@ public class GamesTests
 			device.Command("LY 40");
 			Rig.WaitFor(host, () => pong._trBar1P.localPosition.y == 90f);
 			host.Execute("trigger " + Ball + " Game_Pong._trBar1P");
+			Assert.Equal(-450f, pong._trBar1P.localPosition.x); // knocked out from its rest x
 			host.Execute("trigger " + Ball + " tag=Wall");
 			host.Execute("trigger " + Ball + " Game_Pong._trBar2P");
 			Assert.Equal("2", pong._lblBounce.text);
 			host.Execute("trigger " + Ball + " tag=OutL");
 			Rig.WaitFor(host, () => pong._lblPoint_R.text == "2");
 			Assert.Equal("2", pong._lblBounceHigh.text);
+			host.Execute("frames 40");
+			Assert.InRange(pong._trBar1P.localPosition.x, -401f, -400f); // eased back
 			Assert.True(pong._sprTime.fillAmount < 1f);
 			device.Command("press Sh_L");
 			Rig.WaitFor(host, () => pong._lblPoint_R.text == "0");
@@ -69,8 +72,15 @@ public class GamesTests
 			host.Execute("click Main.Mode_Game_Fighter");
 			device.Command("LX 50");
 			Rig.WaitFor(host, () => fighter._nFighterAngle == 20);
+			Assert.False(fighter._goHaloBL.activeSelf || fighter._goHaloBR.activeSelf); // red starts without the blue halos
 			RunUntil(host, () => fighter._goBallCase.transform.childCount >= 2);
-			for (int i = 0; i < 6; i++) host.Execute("trigger " + Enemy + "[0] Game_Fighter._goLaserCase.transform[0]");
+			Ball_Enemy enemy = ((Transform)host.scene.Find(Enemy + "[0]")).GetComponent<Ball_Enemy>();
+			for (int i = 0; i < 6; i++)
+			{
+				Assert.False(enemy._goExplosion.activeSelf);
+				host.Execute("trigger " + Enemy + "[0] Game_Fighter._goLaserCase.transform[0]");
+			}
+			Assert.True(enemy._goExplosion.activeSelf);
 			Assert.Equal("1", fighter._lblKillEnemy.text);
 			Assert.Equal(2, fighter._goKillMarkCase.transform.childCount);
 			host.Execute("trigger " + Enemy + "[1] Game_Fighter._aniFrghter");
@@ -112,7 +122,9 @@ public class GamesTests
 			Rig.WaitFor(host, () => shuriken._nShuriken_Step == 3);
 			Assert.True(shuriken._sprUI_Shuriken.enabled);
 			host.Execute("trigger " + Case + "[1] " + Case + "[0].transform[0]");
-			Assert.Equal("5", shuriken._goShurikenCase.GetComponentInChildren<Auto_TargetBoard>()._lblScore.text);
+			Auto_TargetBoard board = shuriken._goShurikenCase.GetComponentInChildren<Auto_TargetBoard>();
+			Assert.Equal("5", board._lblScore.text);
+			Assert.Equal(new[] { true, false, false, false, false, false }, board._sprPointEffect.Select(s => s.enabled)); // the ring hit
 			Assert.True(shuriken._sprSurikenNum[0].enabled);
 			Assert.True(shuriken._sprSurikenCaseNum[0].enabled);
 		}

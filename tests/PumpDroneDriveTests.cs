@@ -78,6 +78,10 @@ public class PumpDroneDriveTests
 			Rig.WaitFor(host, () => drone._trDrone.localPosition.y > 0f && drone._trDrone.localPosition.x > 50f);
 
 			Press(host, device, "Trim_B", () => drone._lblControlMode.text == "1");
+			float z = drone._trDrone.localPosition.z;
+			device.Command("RY 50");
+			Rig.WaitFor(host, () => drone._trDrone.localPosition.z > z + 5f); // mode 1 flies forward
+			device.Command("RY 0");
 			Press(host, device, "Trim_F", () => drone._lblControlMode.text == "3");
 
 			host.Execute("frames 90"); // the first wall comes after 3 s

@@ -56,6 +56,8 @@ public class SceneBuilder
 		{ "Game_Drone._goWall", new[] { typeof(Each_Wall) } },
 		{ "Each_Wall._goWallCrash", new[] { typeof(Each_WallCrash) } },
 		{ "Game_Drive._goCar", new[] { typeof(MiniGame_CarCol) } },
+		{ "Game_Pong._trBar1P", new[] { typeof(Bar_Pong) } },
+		{ "Game_Pong._trBar2P", new[] { typeof(Bar_Pong) } },
 	};
 
 	// Tags that the triggers compare (by field key, or by type name for a script built from Parents).
@@ -144,6 +146,16 @@ public class SceneBuilder
 		{ "Game_Maze_Camera", "Game_Maze._trCamersCase" },
 		{ "Game_Drive._trTracePoint", "Game_Drive._goCar" },
 		{ "Simulation_Maze._trMovePoint", "Simulation_Maze._trCube" },
+		{ "Game_Drone._trMoveTarget", "Game_Drone._trDrone" },
+		{ "Control_Input._trDroneTail", "Control_Input._goDrone" },
+		{ "Control_Drone._trCaseDroneTail3", "Control_Input._goDrone" },
+		{ "Control_Input._trDroneTail3", "Control_Drone._trCaseDroneTail3" },
+		{ "Control_Car._trCaseCarTail", "Control_Input._goCar" },
+		{ "Control_Input._trCarTail", "Control_Car._trCaseCarTail" },
+		{ "Control_Car._trCaseCarTail3", "Control_Input._goCar" },
+		{ "Control_Input._trCarTail3", "Control_Car._trCaseCarTail3" },
+		{ "Control_Ball._trCaseBallTail3", "Control_Input._goBall" },
+		{ "Control_Input._trBallTail3", "Control_Ball._trCaseBallTail3" },
 	};
 
 	// Sliders whose onChange calls a method of the field's owner (for an array, one method per slider).
@@ -174,12 +186,15 @@ public class SceneBuilder
 		{ "Game_Fighter._goEnemyBall_B._bIsRed", i => false },
 		{ "EachLineStepCell._nCellNumber", i => i + 1 },
 		{ "Each_BGCell._nPositionNumber", i => i },
+		{ "Game_Pong._trBar1P._fPosX", i => -400f },
+		{ "Game_Pong._trBar2P._fPosX", i => 400f },
 	};
 
-	// Widgets that start disabled.
+	// Widgets that start disabled, objects that start inactive.
 	static readonly HashSet<string> Disabled = new HashSet<string>
 	{
-		"UIMINI._sprCheckMotion", "UIMINI._sprCheckAltitude",
+		"UIMINI._sprCheckMotion", "UIMINI._sprCheckAltitude", "Auto_TargetBoard._sprPointEffect",
+		"Ball_Enemy._goFlash", "Ball_Enemy._goExplosion", "Game_Fighter._goHaloBL", "Game_Fighter._goHaloBR",
 	};
 
 	// Objects that sit on another field's object, at a local position (the markers of a body).
@@ -188,6 +203,7 @@ public class SceneBuilder
 		{ "Control_Drone._trUp", Tuple.Create("Control_Input._goDrone", Vector3.up) },
 		{ "Control_Drone._trLeft", Tuple.Create("Control_Input._goDrone", Vector3.left) },
 		{ "Control_Drone._trForward", Tuple.Create("Control_Input._goDrone", Vector3.forward) },
+		{ "Control_Car._trCarHead", Tuple.Create("Control_Input._goCar", Vector3.forward) },
 	};
 
 	// Scripts that no field points at but that run by themselves.
@@ -317,7 +333,9 @@ public class SceneBuilder
 		string tag;
 		if (Tags.TryGetValue(key, out tag)) go.tag = tag;
 		Component made = t == typeof(GameObject) ? null : t == typeof(Transform) ? go.transform : go.AddComponent(t);
-		if (Disabled.Contains(key)) ((Behaviour)made).enabled = false;
+		if (Disabled.Contains(key))
+			if (made == null) go.SetActive(false);
+			else ((Behaviour)made).enabled = false;
 		Type[] extra;
 		if (Components.TryGetValue(key, out extra))
 			foreach (Type e in extra) go.AddComponent(e);
