@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -20,6 +22,7 @@ public class CodingBoardTests
 			Control_Input ci = Edit(host);
 			host.Execute("click Control_Input._scrBG_Cell[23].ClickBG_EachCell");
 			host.Execute("click Control_Input.Put_Drone");
+			Assert.Equal(new Vector3(350f, 3f, 750f), ci._goDrone.transform.position); // cell 23's centre
 			host.Execute("click Control_Input._scrBG_Cell[45].ClickBG_EachCell");
 			host.Execute("click Control_Input.Create_Cube1");
 			host.Execute("key press RightArrow");
@@ -28,6 +31,8 @@ public class CodingBoardTests
 			host.Execute("click Control_Input.ShowDroneInputBox");
 			host.Execute("click Control_Drone._scrEachControl_F.SelectInputControlBox");
 			host.Execute("click Control_Drone.Link_A_RY");
+			host.Execute("click Control_Drone._scrEachControl_Cannon.SelectInputControlBox");
+			host.Execute("click Control_Drone.Link_D_Sh_L");
 			host.Execute("click Control_Input.HideInputBox");
 
 			host.Execute("click Control_Input.Start_Edit");
@@ -41,6 +46,10 @@ public class CodingBoardTests
 			host.Execute("frames 60");
 			Assert.Equal(ECAMMODE.TRACE1, ci._curCamMode);
 			Assert.True(Vector3.Distance(ci._Auto_CamZoom.transform.position, ci._goDrone.transform.position) < 5);
+			device.Command("press Sh_L");
+			Func<Transform> bullet = () => ci._goDrone.transform.parent.Cast<Transform>().FirstOrDefault(t => t.GetComponent<Each_Bullet>() != null);
+			Rig.WaitFor(host, () => bullet() != null);
+			Assert.True(Vector3.Distance(bullet().position, ci._goDrone.transform.position) < 5);
 			Assert.False(ci._goSuccess.activeSelf);
 			host.Execute("trigger Control_Input._scrBG_Cell[45]._Each_Cube._trHead Control_Input._goDrone");
 			Assert.True(ci._goSuccess.activeSelf);

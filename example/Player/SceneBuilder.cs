@@ -136,8 +136,8 @@ public class SceneBuilder
 		{ "Game_Drive._trCarBall", new[] { "Game_Drive._goCarBall" } },
 	};
 
-	// Objects that sit under the object at a path: a field's (by its key), or a script's that no
-	// field points at (by its type name).
+	// Objects that sit under the object at a path: a field's (by its key; all of an array), or a
+	// script's that no field points at (by its type name).
 	static readonly Dictionary<string, string> Parents = new Dictionary<string, string>
 	{
 		{ "Auto_TargetBoard", "Game_Shuriken._goTargetBoard" },
@@ -156,6 +156,8 @@ public class SceneBuilder
 		{ "Control_Input._trCarTail3", "Control_Car._trCaseCarTail3" },
 		{ "Control_Ball._trCaseBallTail3", "Control_Input._goBall" },
 		{ "Control_Input._trBallTail3", "Control_Ball._trCaseBallTail3" },
+		{ "Control_Input._trBowlingPin", "Control_Input._goGrpBowlingPin" },
+		{ "Control_Input._trTimerUIPotion", "Control_Input._goUITimer" },
 	};
 
 	// Sliders whose onChange calls a method of the field's owner (for an array, one method per slider).
@@ -204,6 +206,15 @@ public class SceneBuilder
 		{ "Control_Drone._trLeft", Tuple.Create("Control_Input._goDrone", Vector3.left) },
 		{ "Control_Drone._trForward", Tuple.Create("Control_Input._goDrone", Vector3.forward) },
 		{ "Control_Car._trCarHead", Tuple.Create("Control_Input._goCar", Vector3.forward) },
+		{ "Control_Drone._trBulletPos", Tuple.Create("Control_Input._goDrone", Vector3.forward) },
+		{ "Control_Drone._trRecoil", Tuple.Create("Control_Input._goDrone", Vector3.forward * 2) },
+	};
+
+	// Where the objects of an array stand in their parent, by their index: the coding board's 10 × 10
+	// grid of 100-unit cells, each at its corner, row 0 the far row.
+	static readonly Dictionary<string, Func<int, Vector3>> Positions = new Dictionary<string, Func<int, Vector3>>
+	{
+		{ "Control_Input._scrBG_Cell", i => new Vector3(i % 10 * 100, 0, 1000 - i / 10 * 100) },
 	};
 
 	// Scripts that no field points at but that run by themselves.
@@ -233,7 +244,11 @@ public class SceneBuilder
 		foreach (Type t in Roots) Shared(t, null);
 		foreach (KeyValuePair<string, string> p in Parents)
 			if (p.Key.IndexOf('.') < 0) Shared(typeof(Main).Assembly.GetType(p.Key), Under(p.Value));
-			else Under(p.Key).parent = Under(p.Value);
+			else
+			{
+				object o = Find(p.Key);
+				foreach (object each in o is Array ? (Array)o : new[] { o }) ((Transform)As(each, typeof(Transform))).parent = Under(p.Value);
+			}
 		foreach (KeyValuePair<string, string[]> link in Same)
 		{
 			string[] key = link.Key.Split('.');
@@ -330,6 +345,8 @@ public class SceneBuilder
 			}
 		GameObject go = new GameObject(name);
 		go.transform.parent = Prefabs.Contains(key) ? _goPrefabs.transform : parent;
+		Func<int, Vector3> position;
+		if (Positions.TryGetValue(key, out position)) go.transform.localPosition = position(index);
 		string tag;
 		if (Tags.TryGetValue(key, out tag)) go.tag = tag;
 		Component made = t == typeof(GameObject) ? null : t == typeof(Transform) ? go.transform : go.AddComponent(t);
