@@ -53,7 +53,9 @@ public class LineTracer : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        // The latest trigger wins. A collider without EachLinePoint sets this to null.
-        _ePointScr = other.gameObject.GetComponent<EachLinePoint>();
+        // The latest line point wins. A collider without EachLinePoint keeps the last one.
+        EachLinePoint ePoint = other.gameObject.GetComponent<EachLinePoint>();
+        if (ePoint != null)
+            _ePointScr = ePoint;
     }
 }

@@ -59,6 +59,7 @@ public class SimulationTests
 		host.Execute("click Simulation_Line.scrCell[2].ChangeCross right");
 		host.Execute("set Simulation_Line._scrLineTracer._ePointScr._eWest C2BL");
 		Assert.Equal(3, line._nPlayCount);
+		host.Execute("trigger Simulation_Line._goLineTracer tag=Wall"); // not a line point: the last point stays
 
 		host.Execute("click Simulation_Line.Start_Stop");
 		Assert.Equal("Icon_Stop", line._UISprStartIcon.spriteName);
