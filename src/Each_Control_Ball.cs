@@ -469,9 +469,9 @@ public class Each_Control_Ball : MonoBehaviour
 		tempValue -= _UISlUp.value;
 
 		// Maps the input linearly from the Up value (output 0) to the Down value (full output).
-		// With Up 0.2, Down 0.8, input 512 and power 3 this gives about 30. Equal sliders make the
-		// divisor zero.
-		_nFinalOutValue = (int)Mathf.Round(tempValue/(_UISlDown.value-_UISlUp.value) * 20 * _nPower);
+		// With Up 0.2, Down 0.8, input 512 and power 3 this gives about 30. With equal sliders,
+		// input past the point gives full output.
+		_nFinalOutValue = (int)Mathf.Round(Mathf.Clamp01(tempValue/(_UISlDown.value-_UISlUp.value)) * 20 * _nPower);
 
 
 		//-----

@@ -315,9 +315,9 @@ public class Each_Control_Board : MonoBehaviour
 		fTemp -= _UISlUp.value;
 		
 		// Maps the level between the Up and Down slider points onto 0 to 20 * _nPower. Example: Up
-		// 0.2, Down 0.8, level 0.5, power 3 gives 0.3 / 0.6 * 60 = 30. With Up equal to Down, the
-		// division gives infinity or NaN before the clamp.
-		_nFinalOutValue = (int)Mathf.Round ((fTemp / (_UISlDown.value - _UISlUp.value)) * 20 * _nPower);
+		// 0.2, Down 0.8, level 0.5, power 3 gives 0.3 / 0.6 * 60 = 30. With Up equal to Down, a
+		// level past the point gives the maximum.
+		_nFinalOutValue = (int)Mathf.Round (Mathf.Clamp01 (fTemp / (_UISlDown.value - _UISlUp.value)) * 20 * _nPower);
 		
 		if (_nFinalOutValue < 0) {
 			_nFinalOutValue = 0;

@@ -304,9 +304,9 @@ public class Each_Control_Car : MonoBehaviour
 		float fTemp = (float)nTemp / 1023f;
 		fTemp -= _UISlUp.value;
 		
-		// Example: Up 0.2, Down 0.8, level 0.5, power 3 gives 30. If Up equals Down, the division
-		// gives infinity or NaN before the clamp.
-		_nFinalOutValue = (int)Mathf.Round ((fTemp / (_UISlDown.value - _UISlUp.value)) * 20 * _nPower);
+		// Example: Up 0.2, Down 0.8, level 0.5, power 3 gives 30. If Up equals Down, a level past
+		// the point gives the maximum.
+		_nFinalOutValue = (int)Mathf.Round (Mathf.Clamp01 (fTemp / (_UISlDown.value - _UISlUp.value)) * 20 * _nPower);
 		
 		if (_nFinalOutValue < 0) {
 			_nFinalOutValue = 0;
