@@ -740,9 +740,10 @@ public class Main : MonoBehaviour {
 			_UIPortList.value = _UIPortList.items[0];
 		}
 		else if(_RobotConnector.portNames.Count == 0){
-			// With no ports found, a single empty entry is added. Connect_Port returns early when
-			// that entry is selected.
+			// With no ports found, a single empty entry is added and selected, so Connect_Port
+			// returns early.
 			_UIPortList.items.Add(string.Empty);
+			_UIPortList.value = _UIPortList.items[0];
 		}
 		
 		// The short delay keeps Connect_Port blocked until the list update has been applied.
