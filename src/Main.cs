@@ -140,9 +140,7 @@ public class Main : MonoBehaviour {
 		if(bIsWindow) {
 			Screen.SetResolution(1024,600,false);
 		} else {
-			int radioWidth1 = Screen.currentResolution.width;
-			int radioHeight1 = Screen.currentResolution.height;
-			Screen.SetResolution(radioWidth1,radioHeight1,true);
+			Screen.SetResolution(Screen.currentResolution.width,Screen.currentResolution.height,true);
 		}
 	}
 
