@@ -481,17 +481,17 @@ public class Control_Drone : MonoBehaviour
 		// planar forces are scaled by 100, while yaw uses only 0.5 because it drives torque.
 		float	fU	= (_scrEachControl_U._nFinalOutValue - _scrEachControl_D._nFinalOutValue) * 100;
 		float	fY	= (_scrEachControl_TR._nFinalOutValue - _scrEachControl_TL._nFinalOutValue) * 0.5f;
-		float	fL	= (_scrEachControl_F._nFinalOutValue - _scrEachControl_B._nFinalOutValue) * 100;
-		float	fF	= (_scrEachControl_L._nFinalOutValue - _scrEachControl_R._nFinalOutValue) * 100;
+		float	fFB	= (_scrEachControl_F._nFinalOutValue - _scrEachControl_B._nFinalOutValue) * 100;
+		float	fLR	= (_scrEachControl_L._nFinalOutValue - _scrEachControl_R._nFinalOutValue) * 100;
 
 		_rbDrone.AddForce	(_v3Drone_Up * (fU * Time.fixedDeltaTime))	;
 		_rbDrone.AddTorque	(_trDrone.up * (fY * Time.fixedDeltaTime))	;
 
 
-		// Target tilt is 0.002 degrees per force unit. For example, fL = 5000 gives a tilt of 10
+		// Target tilt is 0.002 degrees per force unit. For example, fFB = 5000 gives a tilt of 10
 		// degrees.
-		_fAngFB					= fL * 0.002f;
-		_fAngLR					= fF * 0.002f;
+		_fAngFB					= fFB * 0.002f;
+		_fAngLR					= fLR * 0.002f;
 		
 		// Each physics step closes a share of the gap to the target tilt equal to fixedDeltaTime *
 		// 10. At a 0.02 s step that is 20% per step, so the tilt eases in instead of snapping.
@@ -503,8 +503,8 @@ public class Control_Drone : MonoBehaviour
 		// follows world axes.
 		if(_bIsAbsolute == true)
 		{
-			_rbDrone.AddForce	(Vector3.forward	* 0.1f * (fL * Time.fixedDeltaTime))			;
-			_rbDrone.AddForce	(Vector3.left		* 0.1f * (fF * Time.fixedDeltaTime))			;
+			_rbDrone.AddForce	(Vector3.forward	* 0.1f * (fFB * Time.fixedDeltaTime))			;
+			_rbDrone.AddForce	(Vector3.left		* 0.1f * (fLR * Time.fixedDeltaTime))			;
 
 
 			_trDroneInnerAbsolute.localEulerAngles	= new Vector3(_fCurAngFB, - _trDrone.localEulerAngles.y, _fCurAngLR);
@@ -512,8 +512,8 @@ public class Control_Drone : MonoBehaviour
 		}
 		else
 		{
-			_rbDrone.AddForce	(_v3Drone_Forward	* (fL * Time.fixedDeltaTime))	;
-			_rbDrone.AddForce	(_v3Drone_Left		* (fF * Time.fixedDeltaTime))	;
+			_rbDrone.AddForce	(_v3Drone_Forward	* (fFB * Time.fixedDeltaTime))	;
+			_rbDrone.AddForce	(_v3Drone_Left		* (fLR * Time.fixedDeltaTime))	;
 
 			_trDroneInnerAbsolute.localEulerAngles	= new Vector3(0, 0, 0);
 			_trDroneInner.localEulerAngles			= new Vector3(_fCurAngFB, 0, _fCurAngLR);
