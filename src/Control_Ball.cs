@@ -434,6 +434,6 @@ public class Control_Ball : MonoBehaviour
         {
             p_Joy -= 256;
         }
-        return (int)Mathf.Round((((float)p_Joy) + 100.0f) * 5.115f);
+        return (int)Mathf.Round((p_Joy + 100.0f) * 5.115f);
     }
 }

@@ -316,8 +316,8 @@ public class Control_Board : MonoBehaviour
 
         // The average over every slot, including slots still zero after a resize, so the tilt
         // ramps in after a change.
-        _nAngX_F = (int)(((float)_nAngX_F) / ((float)_nAnalog1024_BufferX.Length));
-        _nAngY_F = (int)(((float)_nAngY_F) / ((float)_nAnalog1024_BufferY.Length));
+        _nAngX_F = (int)((float)_nAngX_F / _nAnalog1024_BufferX.Length);
+        _nAngY_F = (int)((float)_nAngY_F / _nAnalog1024_BufferY.Length);
 
         // When the board is not active, control outputs and the tilt are forced to zero so the
         // board lies level.
@@ -333,7 +333,7 @@ public class Control_Board : MonoBehaviour
         }
 
         // Scales by 0.45 degrees per unit; a difference of 100 tilts the board by 45 degrees.
-        _v3Angle = new Vector3(((float)_nAngY_F) * 0.45f, 0, ((float)_nAngX_F) * 0.45f);
+        _v3Angle = new Vector3(_nAngY_F * 0.45f, 0, _nAngX_F * 0.45f);
         _trBaseBoard.localEulerAngles = _v3Angle;
     }
 
@@ -448,6 +448,6 @@ public class Control_Board : MonoBehaviour
         {
             p_Joy -= 256;
         }
-        return (int)Mathf.Round((((float)p_Joy) + 100.0f) * 5.115f);
+        return (int)Mathf.Round((p_Joy + 100.0f) * 5.115f);
     }
 }

@@ -737,7 +737,7 @@ public class Control_Drone : MonoBehaviour
 
 
 
-		GameObject	goObj		= (GameObject)Instantiate (_goBullet);
+		GameObject	goObj		= Instantiate (_goBullet);
 		goObj.transform.position		= _trBulletPos.position;
 		goObj.transform.eulerAngles		= _trBulletPos.eulerAngles;
 		// The bullet is parented to the drone's parent, so it stays in the same space but does not
@@ -925,7 +925,7 @@ public class Control_Drone : MonoBehaviour
 	private int Value_Codron2Joy (int p_Joy)
 	{
 
-		if((int)p_Joy > 100)
+		if(p_Joy > 100)
 		{
 			p_Joy	= p_Joy - 256;
 		}

@@ -41,7 +41,7 @@ public class Each_Wall : MonoBehaviour {
 			GameObject	goCrash;
 			// The crash effect copies the wall's parent and local position so it appears where the
 			// wall stood.
-			goCrash = Instantiate( _goWallCrash ) as GameObject;
+			goCrash = Instantiate( _goWallCrash );
 			goCrash.transform.parent = _goWallCase.transform.parent;
 			goCrash.transform.localPosition = _goWallCase.transform.localPosition;
 			goCrash.transform.localScale = Vector3.one;

@@ -501,7 +501,7 @@ public class Game_Drone : MonoBehaviour {
     
    private Transform InstantiateWall() {
 
-        GameObject wall = (GameObject) Instantiate(_goWall);
+        GameObject wall = Instantiate(_goWall);
         Each_Wall scr = wall.GetComponentInChildren<Each_Wall>();
         if(scr != null) {
             scr._Game_Drone = this;

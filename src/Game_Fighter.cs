@@ -132,11 +132,11 @@ public class Game_Fighter : MonoBehaviour
             GameObject t_goLaser;
             if (_bIsModeRed)
             {
-                t_goLaser = (GameObject)Instantiate(_goLaserRTemp);
+                t_goLaser = Instantiate(_goLaserRTemp);
             }
             else
             {
-                t_goLaser = (GameObject)Instantiate(_goLaserBTemp);
+                t_goLaser = Instantiate(_goLaserBTemp);
             }
 
             // make position
@@ -404,11 +404,11 @@ public class Game_Fighter : MonoBehaviour
 
         if (p_Red < _nMakeRed)
         {
-            t_obj = (GameObject)Instantiate(_goEnemyBall_R);
+            t_obj = Instantiate(_goEnemyBall_R);
         }
         else
         {
-            t_obj = (GameObject)Instantiate(_goEnemyBall_B);
+            t_obj = Instantiate(_goEnemyBall_B);
         }
 
 
@@ -475,7 +475,7 @@ public class Game_Fighter : MonoBehaviour
             _lblKillEnemy.text = (_nKillEnemy + 1).ToString();
         }
 
-        GameObject t_go = (UnityEngine.GameObject)Instantiate(_goKillMark);
+        GameObject t_go = Instantiate(_goKillMark);
         t_go.transform.parent = _goKillMarkCase.transform;
         t_go.transform.localScale = Vector3.one;
 
@@ -544,7 +544,7 @@ public class Game_Fighter : MonoBehaviour
 
         _nKillEnemy = -1;
 
-        _goKillNumberCell = (GameObject)Instantiate(_goKillNumber);
+        _goKillNumberCell = Instantiate(_goKillNumber);
         _goKillNumberCell.transform.parent = _goKillMarkCase.transform;
         _goKillNumberCell.transform.localScale = Vector3.one;
 

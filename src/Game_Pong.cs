@@ -113,7 +113,7 @@ public class Game_Pong : MonoBehaviour
             return;
         }
         GameObject t_go;
-        t_go = (UnityEngine.GameObject)Instantiate(_goBounceEF);
+        t_go = Instantiate(_goBounceEF);
         t_go.transform.parent = _trEFParent;
         t_go.transform.localPosition = _lblBounce.transform.localPosition;
         t_go.transform.localScale = Vector3.one;

@@ -84,7 +84,7 @@ public class Game_Pump : MonoBehaviour
 		}
 		else if(_fBalloonScale > 15.0f)
 		{
-			GameObject goEffect = Instantiate(_goEffect) as GameObject ;
+			GameObject goEffect = Instantiate(_goEffect) ;
 			goEffect.transform.position = _trEffect.position ;
 
 			_snd_Pop.Play() ;

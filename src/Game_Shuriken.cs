@@ -144,7 +144,7 @@ public class Game_Shuriken : MonoBehaviour
 	{
 		_sprUI_Shuriken.enabled = true ;
 
-		GameObject goShuriken = Instantiate(_goShuriken) as GameObject ;
+		GameObject goShuriken = Instantiate(_goShuriken) ;
 		Auto_Shuriken scShuriken = goShuriken.GetComponent<Auto_Shuriken>() ;
 		if(scShuriken != null)
 		{
@@ -166,7 +166,7 @@ public class Game_Shuriken : MonoBehaviour
 
 	public void EnterTarget()
 	{
-		GameObject goTargetBoard = Instantiate(_goTargetBoard) as GameObject ;
+		GameObject goTargetBoard = Instantiate(_goTargetBoard) ;
 		Auto_TargetBoard scTargetBoard = goTargetBoard.GetComponentInChildren<Auto_TargetBoard>() ;
 
 		scTargetBoard._Game_Shuriken = this ;

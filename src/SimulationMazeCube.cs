@@ -11,7 +11,7 @@ public class SimulationMazeCube : MonoBehaviour {
 		if(other.tag != "Ball") return;
 
 		// The effect is spawned where the ball is, and nothing here ever destroys it.
-		GameObject goEF = (GameObject)Object.Instantiate(_goEffect);
+		GameObject goEF = Object.Instantiate(_goEffect);
 		goEF.transform.position = other.transform.position;
 
 		SimulationMazeBall ball = other.GetComponent<SimulationMazeBall>();
