@@ -14,15 +14,15 @@ public class AutoMove : MonoBehaviour
 
     private void Update()
     {
-        if (_fPosY == base.transform.localPosition.y)
+        if (_fPosY == transform.localPosition.y)
         {
             return;
         }
-        _v3Destination = new Vector3(base.transform.localPosition.x, _fPosY, base.transform.localPosition.z);
-        base.transform.localPosition = base.transform.localPosition + (_v3Destination - base.transform.localPosition) * Time.deltaTime * _fSpeed;
-        if (Mathf.Abs(_fPosY - base.transform.localPosition.y) < 0.0001f)
+        _v3Destination = new Vector3(transform.localPosition.x, _fPosY, transform.localPosition.z);
+        transform.localPosition = transform.localPosition + (_v3Destination - transform.localPosition) * Time.deltaTime * _fSpeed;
+        if (Mathf.Abs(_fPosY - transform.localPosition.y) < 0.0001f)
         {
-            base.transform.localPosition = _v3Destination;
+            transform.localPosition = _v3Destination;
         }
     }
 }

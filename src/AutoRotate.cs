@@ -15,13 +15,13 @@ public class AutoRotate : MonoBehaviour
         switch (Axis)
         {
             case EAxis.X:
-                base.transform.Rotate(Time.deltaTime * _Speed, 0f, 0f);
+                transform.Rotate(Time.deltaTime * _Speed, 0f, 0f);
                 break;
             case EAxis.Y:
-                base.transform.Rotate(0f, Time.deltaTime * _Speed, 0f);
+                transform.Rotate(0f, Time.deltaTime * _Speed, 0f);
                 break;
             case EAxis.Z:
-                base.transform.Rotate(0f, 0f, Time.deltaTime * _Speed);
+                transform.Rotate(0f, 0f, Time.deltaTime * _Speed);
                 break;
             default:
                 break;

@@ -24,7 +24,7 @@ public class Auto_CamPosition : MonoBehaviour
 
     public void Set_Destination(Vector3 p_Destination, float p_MoveSpeed)
     {
-        base.enabled = true;
+        enabled = true;
 
         _fMoveSpeed = p_MoveSpeed;
 
@@ -32,26 +32,26 @@ public class Auto_CamPosition : MonoBehaviour
 
         // Cancelling first makes each new call restart the full one-second window instead of
         // keeping an earlier, shorter one.
-        base.CancelInvoke("DisableScript");
-        base.Invoke("DisableScript", 1f);
+        CancelInvoke("DisableScript");
+        Invoke("DisableScript", 1f);
 
-        _curPosition = base.transform.localPosition;
+        _curPosition = transform.localPosition;
     }
 
     public void Set_Angle(Vector3 p_Angle, float p_RotationSpeed)
     {
-        base.enabled = true;
+        enabled = true;
 
         _fRotationSpeed = p_RotationSpeed;
 
         _v3Angle = p_Angle;
 
-        base.CancelInvoke("DisableScript");
-        base.Invoke("DisableScript", 1f);
+        CancelInvoke("DisableScript");
+        Invoke("DisableScript", 1f);
 
         // Euler angles come back in 0..360; folding values above 180 into -180..180 makes a turn
         // from 350 to 10 go 20 degrees rather than 340.
-        _curAngle = base.transform.localEulerAngles;
+        _curAngle = transform.localEulerAngles;
         if (_curAngle.x > 180f)
         {
             _curAngle = new Vector3(_curAngle.x - 360f, _curAngle.y, _curAngle.z);
@@ -68,14 +68,14 @@ public class Auto_CamPosition : MonoBehaviour
 
     public void DisableScript()
     {
-        base.CancelInvoke("DisableScript");
+        CancelInvoke("DisableScript");
 
-        base.enabled = false;
+        enabled = false;
 
         // The easing never reaches the target on its own, so the final snap guarantees the exact
         // pose whatever the speed.
-        base.transform.localPosition = _v3Destination;
-        base.transform.localEulerAngles = _v3Angle;
+        transform.localPosition = _v3Destination;
+        transform.localEulerAngles = _v3Angle;
     }
 
     private void LateUpdate()
@@ -85,7 +85,7 @@ public class Auto_CamPosition : MonoBehaviour
         _curPosition = _curPosition + (_v3Destination - _curPosition) * Time.deltaTime * _fMoveSpeed;
         _curAngle = _curAngle + (_v3Angle - _curAngle) * Time.deltaTime * _fRotationSpeed;
 
-        base.transform.localPosition = _curPosition;
-        base.transform.localEulerAngles = _curAngle;
+        transform.localPosition = _curPosition;
+        transform.localEulerAngles = _curAngle;
     }
 }

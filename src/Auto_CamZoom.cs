@@ -41,13 +41,13 @@ public class Auto_CamZoom : MonoBehaviour
 
     private void LateUpdate_Zoom()
     {
-        if (_Control_Input._curCamMode != default(ECAMMODE) && _Control_Input._curCamMode != ECAMMODE.FREE)
+        if (_Control_Input._curCamMode != ECAMMODE.ZOOM && _Control_Input._curCamMode != ECAMMODE.FREE)
         {
             return;
         }
 
         // Angles are folded into -180..180 so easing toward zero takes the short way round.
-        _curAngle = base.transform.localEulerAngles;
+        _curAngle = transform.localEulerAngles;
         if (_curAngle.x > 180f)
         {
             _curAngle = new Vector3(_curAngle.x - 360f, _curAngle.y, _curAngle.z);
@@ -61,18 +61,18 @@ public class Auto_CamZoom : MonoBehaviour
             _curAngle = new Vector3(_curAngle.x, _curAngle.y, _curAngle.z - 360f);
         }
         _curAngle = _curAngle + (Vector3.zero - _curAngle) * Time.deltaTime * 7f;
-        base.transform.localEulerAngles = _curAngle;
+        transform.localEulerAngles = _curAngle;
 
         // The angle easing above still runs while the zoom is already at _fPosZ.
-        if (_fPosZ == base.transform.localPosition.z)
+        if (_fPosZ == transform.localPosition.z)
         {
             return;
         }
         _v3Destination = new Vector3(0f, 0f, _fPosZ);
-        base.transform.localPosition = base.transform.localPosition + (_v3Destination - base.transform.localPosition) * Time.deltaTime * _fSpeed;
-        if (Mathf.Abs(_fPosZ - base.transform.localPosition.z) < 0.0001f)
+        transform.localPosition = transform.localPosition + (_v3Destination - transform.localPosition) * Time.deltaTime * _fSpeed;
+        if (Mathf.Abs(_fPosZ - transform.localPosition.z) < 0.0001f)
         {
-            base.transform.localPosition = _v3Destination;
+            transform.localPosition = _v3Destination;
         }
     }
 
@@ -83,7 +83,7 @@ public class Auto_CamZoom : MonoBehaviour
             return;
         }
 
-        _curAngle = base.transform.localEulerAngles;
+        _curAngle = transform.localEulerAngles;
         if (_curAngle.x > 180f)
         {
             _curAngle = new Vector3(_curAngle.x - 360f, _curAngle.y, _curAngle.z);
@@ -97,16 +97,16 @@ public class Auto_CamZoom : MonoBehaviour
             _curAngle = new Vector3(_curAngle.x, _curAngle.y, _curAngle.z - 360f);
         }
         _curAngle = _curAngle + (Vector3.zero - _curAngle) * Time.deltaTime * 7f;
-        base.transform.localEulerAngles = _curAngle;
+        transform.localEulerAngles = _curAngle;
 
 
         // Unlike zoom mode there is no early return here, and X and Y are also pulled back to
         // zero.
         _v3Destination = new Vector3(0f, 0f, _fPosZ);
-        base.transform.localPosition = base.transform.localPosition + (_v3Destination - base.transform.localPosition) * Time.deltaTime * 10f;
-        if (Mathf.Abs(_fPosZ - base.transform.localPosition.z) < 0.0001f)
+        transform.localPosition = transform.localPosition + (_v3Destination - transform.localPosition) * Time.deltaTime * 10f;
+        if (Mathf.Abs(_fPosZ - transform.localPosition.z) < 0.0001f)
         {
-            base.transform.localPosition = _v3Destination;
+            transform.localPosition = _v3Destination;
         }
     }
 
@@ -120,9 +120,9 @@ public class Auto_CamZoom : MonoBehaviour
         // World space is used, so the camera closes about 15 times the gap per second on the
         // target's world position.
         _v3Destination = _trTarget.position;
-        base.transform.position = base.transform.position + (_v3Destination - base.transform.position) * Time.deltaTime * 15f;
+        transform.position = transform.position + (_v3Destination - transform.position) * Time.deltaTime * 15f;
 
-        _curAngle = base.transform.eulerAngles;
+        _curAngle = transform.eulerAngles;
         _curTargetAngle = _trTarget.eulerAngles;
         // Near the 0/360 seam the target yaw is shifted by 360 so the easing turns the short way,
         // e.g. camera 350 and target 10 becomes a target of 370.
@@ -137,6 +137,6 @@ public class Auto_CamZoom : MonoBehaviour
         _curAngle = _curAngle + (_curTargetAngle - _curAngle) * Time.deltaTime * 7f;
 
         // Only yaw follows the target; pitch is held at 15 degrees and roll at zero.
-        base.transform.eulerAngles = new Vector3(15, _curAngle.y, 0);
+        transform.eulerAngles = new Vector3(15, _curAngle.y, 0);
     }
 }

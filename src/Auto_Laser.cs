@@ -8,14 +8,14 @@ public class Auto_Laser : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		base.transform.Translate (0, 0, Time.deltaTime * 10f);
+		transform.Translate (0, 0, Time.deltaTime * 10f);
 
-		if (base.transform.position.z > 30)
+		if (transform.position.z > 30)
 			Kill_Laser ();
 	}
 
 	public void Kill_Laser()
 	{
-		Destroy (base.gameObject);
+		Destroy (gameObject);
 	}
 }

@@ -21,7 +21,7 @@ public class Auto_Shuriken : MonoBehaviour
     private void Start()
     {
         // Removes the star after five seconds, whether it stuck to a board or not.
-        base.Invoke("Kill", 5f);
+        Invoke("Kill", 5f);
     }
 
     public void SetShuriken(float p_Speed)
@@ -45,12 +45,12 @@ public class Auto_Shuriken : MonoBehaviour
         // spin and the pitch-down are zero.
         _trIn_Shuriken.Rotate(Time.deltaTime * (-10f + _fSpeed) * 10f, Time.deltaTime * _fSpeed * _fSpeed * 50f, 0f);
 
-        base.transform.Rotate(Time.deltaTime * (-10f + _fSpeed) * -1f, 0f, 0f);
-        base.transform.Translate(0f, Time.deltaTime * (-8f + _fSpeed) * 0.200f, Time.deltaTime * _fSpeed);
+        transform.Rotate(Time.deltaTime * (-10f + _fSpeed) * -1f, 0f, 0f);
+        transform.Translate(0f, Time.deltaTime * (-8f + _fSpeed) * 0.200f, Time.deltaTime * _fSpeed);
 
-        if (base.transform.localPosition.z > 10000f)
+        if (transform.localPosition.z > 10000f)
         {
-            Destroy(base.gameObject);
+            Destroy(gameObject);
         }
     }
 
@@ -64,13 +64,13 @@ public class Auto_Shuriken : MonoBehaviour
 
             // Reparenting to the board's parent makes the star move with the board and gives it
             // local coordinates measured from the board centre.
-            base.transform.parent = col.transform.parent;
+            transform.parent = col.transform.parent;
 
 
-            base.transform.localPosition = new Vector3(base.transform.localPosition.x, base.transform.localPosition.y, -0.1f);
+            transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, -0.1f);
             _bIsPlay = false;
 
-            Vector2 b = new Vector2(base.transform.localPosition.x, base.transform.localPosition.y);
+            Vector2 b = new Vector2(transform.localPosition.x, transform.localPosition.y);
 
             // Only X and Y count, so the score depends on the offset from centre in the board
             // plane.
@@ -113,6 +113,6 @@ public class Auto_Shuriken : MonoBehaviour
 
     private void Kill()
     {
-        Destroy(base.gameObject);
+        Destroy(gameObject);
     }
 }

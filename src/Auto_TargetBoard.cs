@@ -54,7 +54,7 @@ public class Auto_TargetBoard : MonoBehaviour
 
         _goFlash.SetActive(true);
 
-        base.Invoke("Off_Effect", 0.1f);
+        Invoke("Off_Effect", 0.1f);
     }
 
 

@@ -30,8 +30,8 @@ public class Ball_Enemy : MonoBehaviour
 
     private void Update()
     {
-        base.transform.Translate(0f, 0f, Time.deltaTime * -_fSpeed);
-        if (base.transform.localPosition.z < -2000f)
+        transform.Translate(0f, 0f, Time.deltaTime * -_fSpeed);
+        if (transform.localPosition.z < -2000f)
         {
             Kill_Ball();
         }
@@ -50,7 +50,7 @@ public class Ball_Enemy : MonoBehaviour
             // counts as damage.
             Destroy(col.gameObject);
             _goFlash.SetActive(true);
-            base.Invoke("Off_Effect", 0.1f);
+            Invoke("Off_Effect", 0.1f);
 
             if (_bIsRed)
             {
@@ -61,7 +61,7 @@ public class Ball_Enemy : MonoBehaviour
         {
             Destroy(col.gameObject);
             _goFlash.SetActive(true);
-            base.Invoke("Off_Effect", 0.1f);
+            Invoke("Off_Effect", 0.1f);
             if (!_bIsRed)
             {
                 _nDamage++;
@@ -82,10 +82,10 @@ public class Ball_Enemy : MonoBehaviour
             // finds it off.
             Off_Effect();
 
-            base.Invoke("Shake", 0.1f);
+            Invoke("Shake", 0.1f);
 
             // The object lives on for three seconds so the explosion can play out.
-            base.Invoke("Kill_Ball", 3f);
+            Invoke("Kill_Ball", 3f);
 
             _Game_Fighter.KillEnemy();
         }
@@ -101,12 +101,12 @@ public class Ball_Enemy : MonoBehaviour
         if (_Game_Fighter != null)
         {
             // The shake shrinks with distance: at local Z 0 it gets 0.9, at 4000 it gets 0.5.
-            _Game_Fighter.DamageEffect((9000f - base.transform.localPosition.z) * 0.0001f);
+            _Game_Fighter.DamageEffect((9000f - transform.localPosition.z) * 0.0001f);
         }
     }
 
     public void Kill_Ball()
     {
-        Destroy(base.gameObject);
+        Destroy(gameObject);
     }
 }

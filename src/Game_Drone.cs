@@ -475,25 +475,25 @@ public class Game_Drone : MonoBehaviour {
             // Range(0,6) returns 0..5 for ints, so the default branch is never taken.
             switch(UnityEngine.Random.Range(0,6)) {
                 case 0:
-                    (InstantiateWall()).localPosition = _v3WallPos1;
+                    InstantiateWall().localPosition = _v3WallPos1;
                     break;
                 case 1:
-                    (InstantiateWall()).localPosition = _v3WallPos2;
+                    InstantiateWall().localPosition = _v3WallPos2;
                     break;
                 case 2:
-                    (InstantiateWall()).localPosition = _v3WallPos3;
+                    InstantiateWall().localPosition = _v3WallPos3;
                     break;
                 case 3:
-                    (InstantiateWall()).localPosition = _v3WallPos4;
+                    InstantiateWall().localPosition = _v3WallPos4;
                     break;
                 case 4:
-                    (InstantiateWall()).localPosition = _v3WallPos5;
+                    InstantiateWall().localPosition = _v3WallPos5;
                     break;
                 case 5:
-                    (InstantiateWall()).localPosition = _v3WallPos6;
+                    InstantiateWall().localPosition = _v3WallPos6;
                     break;
                 default:
-                    (InstantiateWall()).localPosition = _v3WallPos1;
+                    InstantiateWall().localPosition = _v3WallPos1;
                     break;
             }            
         }

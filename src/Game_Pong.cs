@@ -112,8 +112,7 @@ public class Game_Pong : MonoBehaviour
         {
             return;
         }
-        GameObject t_go;
-        t_go = Instantiate(_goBounceEF);
+        GameObject t_go = Instantiate(_goBounceEF);
         t_go.transform.parent = _trEFParent;
         t_go.transform.localPosition = _lblBounce.transform.localPosition;
         t_go.transform.localScale = Vector3.one;
