@@ -70,11 +70,11 @@ public class Auto_Shuriken : MonoBehaviour
             transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, -0.1f);
             _bIsPlay = false;
 
-            Vector2 b = new Vector2(transform.localPosition.x, transform.localPosition.y);
+            Vector2 v2Offset = new Vector2(transform.localPosition.x, transform.localPosition.y);
 
             // Only X and Y count, so the score depends on the offset from centre in the board
             // plane.
-            _fDistance = Vector2.Distance(Vector2.zero, b);
+            _fDistance = Vector2.Distance(Vector2.zero, v2Offset);
 
             Auto_TargetBoard auto_TargetBoard = col.gameObject.GetComponent<Auto_TargetBoard>();
 

@@ -400,22 +400,22 @@ public class Game_Fighter : MonoBehaviour
 
     private void MakeBall(int p_Red, int p_Position)
     {
-        GameObject t_obj;
+        GameObject t_goBall;
 
         if (p_Red < _nMakeRed)
         {
-            t_obj = Instantiate(_goEnemyBall_R);
+            t_goBall = Instantiate(_goEnemyBall_R);
         }
         else
         {
-            t_obj = Instantiate(_goEnemyBall_B);
+            t_goBall = Instantiate(_goEnemyBall_B);
         }
 
 
-        t_obj.transform.parent = _goBallCase.transform;
+        t_goBall.transform.parent = _goBallCase.transform;
         // Scale is set after parenting so it is local to the ball case.
-        t_obj.transform.localScale = Vector3.one * 100;
-        Ball_Enemy t_BE = t_obj.GetComponent<Ball_Enemy>();
+        t_goBall.transform.localScale = Vector3.one * 100;
+        Ball_Enemy t_BE = t_goBall.GetComponent<Ball_Enemy>();
 
         if (t_BE != null)
         {
@@ -426,22 +426,22 @@ public class Game_Fighter : MonoBehaviour
         switch (p_Position)
         {
             case -2:
-                t_obj.transform.localPosition = new Vector3(-289.2545f, 205.28f, 9450);
+                t_goBall.transform.localPosition = new Vector3(-289.2545f, 205.28f, 9450);
                 break;
             case -1:
-                t_obj.transform.localPosition = new Vector3(-153.9091f, 127.1383f, 9450);
+                t_goBall.transform.localPosition = new Vector3(-153.9091f, 127.1383f, 9450);
                 break;
             case 0:
-                t_obj.transform.localPosition = new Vector3(0, 100, 9450);
+                t_goBall.transform.localPosition = new Vector3(0, 100, 9450);
                 break;
             case 1:
-                t_obj.transform.localPosition = new Vector3(153.9091f, 127.1383f, 9450);
+                t_goBall.transform.localPosition = new Vector3(153.9091f, 127.1383f, 9450);
                 break;
             case 2:
-                t_obj.transform.localPosition = new Vector3(289.2545f, 205.28f, 9450);
+                t_goBall.transform.localPosition = new Vector3(289.2545f, 205.28f, 9450);
                 break;
             default:
-                t_obj.transform.localPosition = new Vector3(0, 100, 9450);
+                t_goBall.transform.localPosition = new Vector3(0, 100, 9450);
                 break;
         }
 

@@ -176,12 +176,12 @@ public class Game_Pong : MonoBehaviour
 
         // Set Ball
 
-        float t_TEMP_TIME           = Random.Range(1f,     4f);
-        float t_TEMP_RANGE          = Random.Range(30f,   150f);        
+        float t_TEMP_SPEED          = Random.Range(1f,     4f);
+        float t_TEMP_ANGLE          = Random.Range(30f,   150f);        
         int   t_TEMP_SIGN           = Random.Range(0,       2);
         float t_TEMP_SIGN_W         = 1;
-        float t_TEMP_WAVE_SPEED     = Random.Range(100f, 300f);
-        // One roll in ten is hard: a slower wave and a second active ball offset by 180.
+        float t_TEMP_SCALE          = Random.Range(100f, 300f);
+        // One roll in ten is hard: a smaller ball and a second active ball offset by 180.
         int   t_TEMP_HARD           = Random.Range(0,      10);        
 
         // Sign 0 or 1 picks the direction of the starting range.
@@ -192,19 +192,19 @@ public class Game_Pong : MonoBehaviour
 
         if (t_TEMP_HARD == 0)
         {
-            t_TEMP_WAVE_SPEED = Random.Range(50f, 100f);
+            t_TEMP_SCALE = Random.Range(50f, 100f);
         }
 
         // 2. Ball 설정.
-        _scrBall1.SetBall(true,                 t_TEMP_TIME ,  t_TEMP_RANGE     * t_TEMP_SIGN_W,   t_TEMP_WAVE_SPEED);
+        _scrBall1.SetBall(true,                 t_TEMP_SPEED ,  t_TEMP_ANGLE     * t_TEMP_SIGN_W,   t_TEMP_SCALE);
 
         if (t_TEMP_HARD == 0)
         {
-            _scrBall2.SetBall(true,             t_TEMP_TIME , (t_TEMP_RANGE+180) * t_TEMP_SIGN_W,   t_TEMP_WAVE_SPEED);         // 2 architecture
+            _scrBall2.SetBall(true,             t_TEMP_SPEED , (t_TEMP_ANGLE+180) * t_TEMP_SIGN_W,   t_TEMP_SCALE);         // 2 balls
         }
         else
         {
-            _scrBall2.SetBall(false,            t_TEMP_TIME,  t_TEMP_RANGE     * t_TEMP_SIGN_W,     t_TEMP_WAVE_SPEED);    // 1 architecture
+            _scrBall2.SetBall(false,            t_TEMP_SPEED,  t_TEMP_ANGLE     * t_TEMP_SIGN_W,     t_TEMP_SCALE);    // 1 ball
         }
 
         // Bounces reset with each new ball, so points reflect one rally.
